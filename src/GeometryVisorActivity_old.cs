@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty subclass of Activity with no members.
+/// </summary>
+public class GeometryVisorActivity_old : Activity
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// <c>MainToolbarActivity</c> class
+/// </summary>
+public class MainToolbarActivity : Activity
+{
+}

@@ -1,0 +1,8 @@
+namespace Vuforia {
+    /// <summary>
+    /// Concrete Vuforia subclass so the abstract behaviour can be attached as a component.
+    /// </summary>
+    public class CloudRecoBehaviour : CloudRecoAbstractBehaviour {
+
+    }
+}
