@@ -261,7 +261,7 @@ public class ExerciseCalculusUtils
 			// kept only when its family is selected and it has a formula. The geo2 prism and the
 			// geo1 pyramid are excluded from those checks and are never excluded on family
 			// grounds.
-			if (geo.family == Geometry.Family.REVOLUTION && !selectableFamilies[(int)Family.REVOLUTION]) {
+			if (geo.family == Geometry.Family.REV_BODY && !selectableFamilies[(int)Family.REVOLUTION]) {
 				canBeAdded = true;
 			} else if (geo.polyType == Geometry.PolyType.REGULAR && !selectableFamilies[(int)Family.REGULAR_POLYHEDRON]) {
 				canBeAdded = true;

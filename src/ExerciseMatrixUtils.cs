@@ -352,7 +352,7 @@ public class ExerciseMatrixUtils {
 			Geometry iteratedGeo = current.Value;
 			// The selectableFamilies indices follow Family: 0 regular, 1 pyramid, 2 revolution, 3
 			// prism.
-			if ((iteratedGeo.family == Geometry.Family.CONVEX) && (selectableFamilies[2] == false)) {
+			if ((iteratedGeo.family == Geometry.Family.REV_BODY) && (selectableFamilies[2] == false)) {
 				ban = true;
 			} else if ((iteratedGeo.polyType == Geometry.PolyType.REGULAR) && (selectableFamilies[0] == false)) {
 				ban = true;

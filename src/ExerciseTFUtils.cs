@@ -366,7 +366,7 @@ public class ExerciseTFUtils {
 		foreach(KeyValuePair<string, Geometry> pr in GeometryData.geometries) {
 			bool add = false;
 			Geometry geo = pr.Value;
-			if (geo.family == Geometry.Family.REVOLUTION && !this.selectableFamilies[(int) Family.REVOLUTION]){
+			if (geo.family == Geometry.Family.REV_BODY && !this.selectableFamilies[(int) Family.REVOLUTION]){
 				add = true;
 			} else if (geo.polyType == Geometry.PolyType.REGULAR && !this.selectableFamilies[(int) Family.REGULAR_POLYHEDRON]){
 				add = true;

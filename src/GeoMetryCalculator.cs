@@ -16,7 +16,7 @@ public static class GeometryCalculator
 	public static float PyramidApotheme(Geometry geo){
 		// Checked in order by substring; a name that matches none of these gives 0.
 		if(geo.objectName.Contains("pyramid_square"))  {
-			return Mathf.Sqrt(geo.Height + Mathf.Pow((geo.Edge/2),2));
+			return Mathf.Sqrt(geo.Height*geo.Height + Mathf.Pow((geo.Edge/2),2));
 		}else if(geo.objectName.Contains("pyramid_triangle"))  {
 			return (((Mathf.Sqrt (3)) / 6) * geo.Edge);
 		}else if(geo.objectName.Contains("pyramid_pentagon"))  {
@@ -24,7 +24,7 @@ public static class GeometryCalculator
 		}else if(geo.objectName.Contains("pyramid_hexagon"))  {
 			return 1;
 		}else if(geo.objectName.Contains("prism_square"))  {
-			return Mathf.Sqrt(geo.Height + Mathf.Pow((geo.Edge/2),2));
+			return Mathf.Sqrt(geo.Height*geo.Height + Mathf.Pow((geo.Edge/2),2));
 		}else if(geo.objectName.Contains("prism_triangle"))  {
 			return (((Mathf.Sqrt (3)) / 6) * geo.Edge);
 		}else if(geo.objectName.Contains("prism_pentagon"))  {

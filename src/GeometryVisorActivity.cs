@@ -72,7 +72,7 @@ public class GeometryVisorActivity : Activity
 			
 		if (Platform.AR ()) {
 			//Let's attach the geometry to a marker
-			if (AugmentedRealityActivity.camState == AugmentedRealityActivity.CameraState.END) {
+			if (AugmentedRealityActivity.camState == AugmentedRealityActivity.CAMSTATE.DEVICECAM) {
 				// Once the AR camera is done, marker2 takes priority; marker1 is used only when
 				// defined, visible and not already the parent.
 				GameObject marker1GO = GameObject.Find ("marker1");

@@ -123,7 +123,7 @@ public class VisorActivity : Activity
 			// detached from the marker.
 			ClickPlayActivity.instance.finish();
 			//if its open, forcing to go back to noAR mode so when it closes the Marker doesn't show up
-			if(AugmentedRealityActivity.camState == AugmentedRealityActivity.CameraPositions.AR)
+			if(AugmentedRealityActivity.camState == AugmentedRealityActivity.CAMSTATE.DEVICECAM)
 			{
 				Debug.Log("Force close AR.");
 				AugmentedRealityActivity.instance.toggleMode("noAR");
@@ -194,7 +194,7 @@ public class VisorActivity : Activity
 		
 		// Only one family list is used: revolution first, then regular, then prism; any other
 		// geometry gets the pyramid tips.
-		if (geometry.family == Geometry.FamilyType.REVOLUTION)
+		if (geometry.family == Geometry.Family.REV_BODY)
 		{
 			foreach (string tipName in GeometryData.tipsRevolution)
 			{

@@ -1,0 +1,26 @@
+// Stands in for the project's missing learn menu screen.
+using UnityEngine;
+
+/// <summary>
+/// Learn menu screen. Its buttons and labels are looked up and written by GeometryLearnMenuActivity.
+/// </summary>
+public class LearnMenuGUI : Gui
+{
+	protected override void Awake()
+	{
+		base.Awake();
+		hide();
+	}
+
+	/// <summary>
+	/// stuff colours every text but the header.
+	/// </summary>
+	public void SetColors(Color headerBar, Color background, Color headerText, Color stuff)
+	{
+		getComponentInChildren<UISprite>("HeaderBar").color = headerBar;
+		getComponentInChildren<UISprite>("Background").color = background;
+		foreach (UILabel label in GetComponentsInChildren<UILabel>(true))
+			label.color = stuff;
+		getComponentInChildren<UILabel>("HeaderLabel").color = headerText;
+	}
+}

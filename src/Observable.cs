@@ -1,0 +1,7 @@
+/// <summary>
+/// Tells its attached observers (Observer.update) when something changes.
+/// </summary>
+public interface Observable
+{
+	void Attach(Observer observer);
+}
