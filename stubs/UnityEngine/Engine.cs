@@ -143,6 +143,8 @@ namespace UnityEngine
 					{
 						if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
 						Type ft = f.FieldType;
+						// A serialized array is never null in a loaded scene: with no scene content it is empty.
+						if (ft.IsArray) { if (f.GetValue(c) == null) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0)); continue; }
 						if (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft)) continue;
 						if ((object)f.GetValue(c) != null) continue;
 						Component up = filling.LastOrDefault(ft.IsInstanceOfType);
