@@ -37,6 +37,7 @@ public class GeometryMainMenuActivity : BaseMainMenuActivity
 	public void Init(GameObject uiRoot)
 	{
 		uiRoot.SetActive(true);
+		InputBase.instance.enabled = true;
 	}
 	
 	/// <summary>
