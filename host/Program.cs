@@ -51,6 +51,7 @@ public static class Program
 			GameObject uiRoot = EngineHost.CreatePlaceholder("UI Root");
 			EngineHost.CreatePlaceholder("Camera", uiRoot.transform).AddComponent<Camera>();
 			foreach (Type t in types.Where(t => t.Name.EndsWith("GUI"))) EngineHost.CreatePlaceholder(t.Name, uiRoot.transform).AddComponent(t);
+			LearnScene.Build(uiRoot.transform);
 			GameObject mainCamera = EngineHost.CreatePlaceholder("Main Camera");
 			mainCamera.tag = "MainCamera";
 			mainCamera.AddComponent<Camera>();

@@ -24,7 +24,14 @@ namespace UnityEngine
 		}
 
 		// A placeholder prefab for Resources.Load: not in the scene, so it gets no life-cycle messages until copied.
-		internal static GameObject CreateAsset(string name) => new GameObject(name, true) { placeholder = true };
+		// One named after a concrete subclass of an abstract component class holds it from the start, so it wakes when copied.
+		internal static GameObject CreateAsset(string name)
+		{
+			GameObject go = new GameObject(name, true) { placeholder = true };
+			System.Type held = System.AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name)).FirstOrDefault(t => t != null && typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && t.BaseType.IsAbstract);
+			if (held != null) Engine.AddComponent(go, held, false);
+			return go;
+		}
 
 		// Builds a scene as the engine loads one: no Awake or OnEnable runs inside build; afterwards every
 		// live component gets them in hierarchy order, so each Awake can already find every scene object.
