@@ -68,13 +68,14 @@ public class VisorActivity : Activity
 			return false;
 
 		VisorGUI_Control.show();
-		// Bar configuration index 1 is loaded for the geometry viewer.
-		GeometryBarActivity.instance.LoadConfiguration(true, 1, false);
 
 		// The tweens are fetched here, not in Awake, and closeAllPanelsInstantly and
-		// GetCanvasWidth depend on them being set.
+		// GetCanvasWidth depend on them being set: the bar's init closes the panels when AR is on.
 		descriptionTweenPosition = VisorGUI_Control.descriptionPanel.GetComponent<TweenPosition>();
 		formulaTweenPosition = VisorGUI_Control.formulaPanel.GetComponent<TweenPosition>();
+
+		// Bar configuration index 1 is loaded for the geometry viewer.
+		GeometryBarActivity.instance.LoadConfiguration(true, 1, false);
 
 		if(!AppPlayerPrefs.AR)
 			GeometryVisorActivity.instance.setBackground(GeometryVisorActivity.BackgroundType.GRADIENT);
