@@ -1,4 +1,3 @@
-// Stands in for the project's missing Activity base class.
 using UnityEngine;
 
 /// <summary>

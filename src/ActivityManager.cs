@@ -1,4 +1,3 @@
-// Stands in for the project's missing ActivityManager.
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,4 +1,3 @@
-// Stands in for the project's missing BarConfiguration base class.
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-// Stands in for the project's missing top bar screen.
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-// Stands in for the project's missing main menu base activity.
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-// Stands in for the project's missing Gui base class.
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-// Stands in for the project's missing learn menu screen.
 using UnityEngine;
 
 /// <summary>

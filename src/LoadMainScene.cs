@@ -1,4 +1,3 @@
-// Stands in for the project's missing launcher loader.
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-// Stands in for the project's missing main menu screen.
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-// Stands in for the project's missing popup activity.
 using UnityEngine;
 
 /// <summary>

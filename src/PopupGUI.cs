@@ -1,4 +1,3 @@
-// Stands in for the project's missing message popup screen.
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-// Stands in for the project's missing popup backdrop script.
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-// Stands in for the project's missing sound manager.
 using UnityEngine;
 
 /// <summary>
