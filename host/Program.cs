@@ -132,7 +132,7 @@ public static class Program
 		typeof(UIDragDropItem).GetMethod("OnDragDropRelease", any, null, new[] { typeof(GameObject) }, null).Invoke(drag, new object[] { surface });
 	}
 
-	/// <summary>Prints the path and text of each label a person would see.</summary>
+	/// <summary>Prints the path and text of each label a person would see, and the picture name of each sprite that has one, in brackets.</summary>
 	static void Show()
 	{
 		Console.WriteLine("== show");
@@ -142,6 +142,9 @@ public static class Program
 			foreach (UILabel label in go.GetComponents<UILabel>())
 				if (label.enabled && Visible(go.transform) && !string.IsNullOrEmpty(label.text))
 					Console.WriteLine(PathOf(go.transform) + ": " + label.text.Replace("\n", "\\n"));
+			foreach (UISprite sprite in go.GetComponents<UISprite>())
+				if (sprite.enabled && Visible(go.transform) && !string.IsNullOrEmpty(sprite.spriteName))
+					Console.WriteLine(PathOf(go.transform) + ": [" + sprite.spriteName + "]");
 		}
 	}
 

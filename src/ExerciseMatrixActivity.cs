@@ -272,6 +272,7 @@ public class ExerciseMatrixActivity : Activity
 			,GeometryVisorActivity.Aligment.CENTER, 0, 0, 35);
 		GeometryVisorActivity.instance.setBackground (GeometryVisorActivity.BackgroundType.GRADIENT);
 		MatrixVisorActivity.instance.init ();
+		finish();
 	}
 
 	public void ProcessTimeOver() {

@@ -317,6 +317,9 @@ public class ExerciseMatrixUtils {
 					if (this.currentThreshold-- < 1) {
 						this.currentThreshold = 1;
 					}
+					this.CalculateBannedCharacteristics();
+					thresholdExceptions = new List<string>(this.bannedCharacteristics);
+					thresholdExceptions.AddRange(result.Take(i));
 				}
 			}
 			result[i] = newChar;

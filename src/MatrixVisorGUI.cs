@@ -32,11 +32,9 @@ public class MatrixVisorGUI : Gui
         }
     }
 
-    /// <summary>
-    /// Only sends the analytics screen event; base.show() is not called here.
-    /// </summary>
     public override void show()
     {
+        base.show();
         Analytics.GetInstance().SendScreen("Matrix Visor");
     }
 
