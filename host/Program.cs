@@ -133,7 +133,7 @@ public static class Program
 		typeof(UIDragDropItem).GetMethod("OnDragDropRelease", any, null, new[] { typeof(GameObject) }, null).Invoke(drag, new object[] { surface });
 	}
 
-	/// <summary>Prints the path and text of each label a person would see (NGUI labels, then uGUI texts).</summary>
+	/// <summary>Prints the path and text of each label a person would see (NGUI labels, uGUI texts), and the picture name of each sprite that has one, in brackets.</summary>
 	static void Show()
 	{
 		Console.WriteLine("== show");
@@ -146,6 +146,9 @@ public static class Program
 			foreach (UnityEngine.UI.Text text in go.GetComponents<UnityEngine.UI.Text>())
 				if (text.enabled && !string.IsNullOrEmpty(text.text))
 					Console.WriteLine(PathOf(go.transform) + ": " + text.text.Replace("\n", "\\n"));
+			foreach (UISprite sprite in go.GetComponents<UISprite>())
+				if (sprite.enabled && Visible(go.transform) && !string.IsNullOrEmpty(sprite.spriteName))
+					Console.WriteLine(PathOf(go.transform) + ": [" + sprite.spriteName + "]");
 		}
 	}
 
