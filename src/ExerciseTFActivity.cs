@@ -141,7 +141,6 @@ public class ExerciseTFActivity : Activity {
 	}
 	
 	private IEnumerator ExerciseNext() {
-		_isCorrectMode = false;
 		exerciseTFGUI.timeOverObject.SetActive(false);
 
 		// Stop the clock while doing the animation between exercises
@@ -157,6 +156,8 @@ public class ExerciseTFActivity : Activity {
 			exerciseTFGUI.SetResultsScore(rightAnswers, exercise.totalExercises-rightAnswers, exercise.GetTotalScore(), exercise.GetTotalTime());
 			exerciseTFGUI.ShowResults();
 		} else {
+			// Left in corrected mode after the results, so the check button cannot grade the last question again.
+			_isCorrectMode = false;
             // The first exercise skips the loading screen; later ones show it while the next one
             // is prepared.
             if (isFirstTime)
