@@ -51,11 +51,13 @@ public static class Program
 			GameObject uiRoot = EngineHost.CreatePlaceholder("UI Root");
 			EngineHost.CreatePlaceholder("Camera", uiRoot.transform).AddComponent<Camera>();
 			foreach (Type t in types.Where(t => t.Name.EndsWith("GUI"))) EngineHost.CreatePlaceholder(t.Name, uiRoot.transform).AddComponent(t);
-			LearnScene.Build(uiRoot.transform);
+			SceneContent.Build(uiRoot.transform);
 			GameObject mainCamera = EngineHost.CreatePlaceholder("Main Camera");
 			mainCamera.tag = "MainCamera";
 			mainCamera.AddComponent<Camera>();
-			EngineHost.CreatePlaceholder("noARCamera").AddComponent<Camera>();
+			GameObject noARCamera = EngineHost.CreatePlaceholder("noARCamera");
+			noARCamera.AddComponent<Camera>();
+			EngineHost.CreatePlaceholder("Plane", noARCamera.transform);
 			foreach (Type t in types.Where(t => t.Name.EndsWith("Activity"))) EngineHost.CreatePlaceholder(t.Name).AddComponent(t);
 			ArScene.Build();
 			EngineHost.CreatePlaceholder("Main").AddComponent(game.GetType("Main"));

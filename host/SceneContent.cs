@@ -1,7 +1,7 @@
-// The inner layout of the Learn screens, as their scene objects hold it, with the tweens' scene values.
+// The few inner objects of the screens that their code reads from the scene, with the tweens' scene values.
 using UnityEngine;
 
-static class LearnScene
+static class SceneContent
 {
 	public static void Build(Transform uiRoot)
 	{
@@ -19,6 +19,13 @@ static class LearnScene
 		fade.from = 0f;
 		fade.enabled = false;
 		Children(popup, "NameLabel", "DescriptionLabel", "Sprite");
+
+		// The matrix hint fades in from nothing and holds its label.
+		GameObject hint = EngineHost.CreatePlaceholder("TutorialMatrix", uiRoot.Find("TutorialGUI"));
+		TweenAlpha hintFade = hint.AddComponent<TweenAlpha>();
+		hintFade.from = 0f;
+		hintFade.enabled = false;
+		Children(hint, "TutorialLabel");
 	}
 
 	// Closed at the tween's from, open at its to: 300 units in, the width GetCanvasWidth reads.
