@@ -139,7 +139,9 @@ namespace UnityEngine
 
 	public partial class Renderer : Component
 	{
-		Material[] shared = new Material[0];
+		Material[] _shared = new Material[0];
+		// A renderer of the scene that no art fills holds one blank material.
+		Material[] shared { get => _shared.Length == 0 && gameObject.placeholder ? (_shared = new[] { new Material((Shader)null) }) : _shared; set => _shared = value; }
 		bool instanced;
 		public bool enabled { get; set; } = true;
 		public bool isVisible => enabled && gameObject.activeInHierarchy;
