@@ -1,4 +1,6 @@
-// Stand-in for an analytics service: each screen and event is only logged through Printer.
+/// <summary>
+/// Logs each screen and event through Printer (category ANALYTICS); nothing is sent.
+/// </summary>
 public class Analytics
 {
 	private static Analytics _instance = null;

@@ -41,7 +41,6 @@ public class AugmentedRealityActivity : Activity
 		// Found here, once every scene root is active; toggleMode turns them off and on.
 		_ARCameraGO = GameObject.Find("ARCamera");
 		noARCamera = GameObject.Find("noARCamera");
-		unfreeze();
 		setState = Activity.State.OPENED;
 		return true;
 	}

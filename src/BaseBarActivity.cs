@@ -45,7 +45,6 @@ public abstract class BaseBarActivity : Activity
 			if (configuration != null)
 				configuration.SetActive(false);
 		barGUI.show();
-		unfreeze();
 		setState = State.OPENED;
 		return true;
 	}
@@ -54,7 +53,7 @@ public abstract class BaseBarActivity : Activity
 	/// Finishes the configuration shown and inits configurations[conf] at once (0 has none). Only
 	/// screens with a back button get the opaque background and its shadow.
 	/// </summary>
-	public virtual void LoadConfiguration(bool isBackButton, int conf = 0, bool alternateBaseColor = false)
+	public virtual void LoadConfiguration(bool isBackButton, int conf, bool alternateBaseColor)
 	{
 		if (configurations[currentConfiguration] != null) {
 			configurations[currentConfiguration].GetComponent<BarConfiguration>().finish();

@@ -49,7 +49,6 @@ public class ClickPlayActivity : Activity
 		// Found here: the AR roots are active only after every Awake.
 		targetBuilder = GameObject.Find("/UDT/UserDefinedTargetBuilder").GetComponent<UserDefinedTargetBuildingBehaviour>();
 		clickPlayUserGUI.show();
-		unfreeze();
 		setState = Activity.State.OPENED;
 		return true;
 	}
@@ -61,7 +60,6 @@ public class ClickPlayActivity : Activity
 
 		targetBuilder.StopScanning();
 		clickPlayUserGUI.hide();
-		freeze();
 		setState = Activity.State.CLOSED;
 		return true;
 	}

@@ -10,7 +10,7 @@ public class ExerciseCalculusActivity : Activity
 {
 	#region static accesors
 	protected static Activity _instance;
-	public static new ExerciseCalculusActivity instance {
+	public static ExerciseCalculusActivity instance {
 		get {
 			return (ExerciseCalculusActivity) getInstanceFromParent("ExerciseCalculusActivity", ref _instance);
 		}

@@ -18,7 +18,7 @@ public class ExerciseCalculusConfigurationActivity : Activity
 
 	#region static accesors
 	protected static Activity _instance;
-	public static new ExerciseCalculusConfigurationActivity instance {
+	public static ExerciseCalculusConfigurationActivity instance {
 		get {
 			return (ExerciseCalculusConfigurationActivity) getInstanceFromParent("ExerciseCalculusConfigurationActivity", ref _instance);
 		}
@@ -30,9 +30,7 @@ public class ExerciseCalculusConfigurationActivity : Activity
 	private int pickedTime;
 	private int pickedExercises;
 
-	/// <summary>
-	/// ProcessOptions writes the last started values back, so the screen reopens with them.
-	/// </summary>
+	// ProcessOptions writes the last started values back, so the screen reopens with them.
 	private int timeDefault = 120;
 	private int exercisesDefault = 5;
 

@@ -7,8 +7,8 @@ using UnityEngine;
 public static class Extensions
 {
 	/// <summary>
-	/// The first descendant with that name, else null. The last step, Find, is null as well in
-	/// Unity; the engine stand-in makes the child there when t is a placeholder.
+	/// The first descendant with that name, else t.Find(name): null in Unity, a new blank child
+	/// when t is a placeholder of the engine stand-in.
 	/// </summary>
 	public static Transform FindChildByName(this Transform t, string name)
 	{

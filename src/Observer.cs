@@ -4,5 +4,5 @@
 public interface Observer
 {
 	void setObservable(Observable observable);
-	void update(object obj = null);
+	void update(object obj);
 }

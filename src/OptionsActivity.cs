@@ -25,13 +25,11 @@ public abstract class OptionsActivity : Activity
 	{
 		if (!base.init())
 			return false;
-		setState = State.OPENING;
 		// The handler is added only now (once), so neither the toggle's Start nor this line
 		// writes the option back.
 		optionsGUI.soundToggle.value = AppPlayerPrefs.sound;
 		EventDelegate.Add(optionsGUI.soundToggle.onChange, OnSoundToggle);
 		optionsGUI.show();
-		unfreeze();
 		setState = State.OPENED;
 		return true;
 	}
