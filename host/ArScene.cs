@@ -1,5 +1,4 @@
-// The AR scene roots (Main.Awake destroys them outside AR) and the host's marker verb.
-using System;
+// The AR scene roots (Main.Awake destroys them outside AR).
 using UnityEngine;
 using Vuforia;
 
@@ -7,19 +6,14 @@ static class ArScene
 {
 	public static void Build()
 	{
-		Root("ARCamera", typeof(Camera), typeof(VuforiaBehaviour));
-		GameObject builder = EngineHost.CreatePlaceholder("UserDefinedTargetBuilder", Root("UDT").transform);
+		GameObject camera = EngineHost.CreatePlaceholder("ARCamera");
+		camera.AddComponent<Camera>();
+		camera.AddComponent<VuforiaBehaviour>();
+		GameObject builder = EngineHost.CreatePlaceholder("UserDefinedTargetBuilder", EngineHost.CreatePlaceholder("UDT").transform);
 		builder.AddComponent<UserDefinedTargetBuildingBehaviour>();
 		builder.AddComponent<MyUserDefinedTargetEventHandler>();
-		Root("marker2", typeof(TrackableBehaviour), typeof(MyTrackableEventHandler));
+		GameObject marker = EngineHost.CreatePlaceholder("marker2");
+		marker.AddComponent<TrackableBehaviour>();
+		marker.AddComponent<MyTrackableEventHandler>();
 	}
-
-	static GameObject Root(string name, params Type[] components)
-	{
-		GameObject go = EngineHost.CreatePlaceholder(name);
-		foreach (Type t in components) go.AddComponent(t);
-		return go;
-	}
-
-	public static void SetMarker(string name, bool visible) => TrackableBehaviour.SetMarkerVisible(name, visible);
 }

@@ -34,7 +34,7 @@ public static class Program
 		while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
 		{
 			line = line.Trim();
-			if (line.Length == 0 || line.StartsWith("#")) continue;
+			if (line.Length == 0) continue;
 			if (line == "quit") break;
 			try { Command(line); }
 			catch (Exception e) { Console.WriteLine("error: " + e.Message); }
@@ -91,10 +91,10 @@ public static class Program
 				EngineHost.PointerTarget = null;
 				break;
 			case "key":
-				EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1].Length == 1 && char.IsDigit(w[1][0]) ? "Alpha" + w[1] : w[1], true));
+				EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
 				break;
 			case "marker":
-				ArScene.SetMarker(w[1], w.Length < 3 || w[2] != "off");
+				Vuforia.TrackableBehaviour.SetMarkerVisible(w[1], w.Length < 3 || w[2] != "off");
 				break;
 			case "wait":
 				Run(float.Parse(w[1], CultureInfo.InvariantCulture));
@@ -169,7 +169,7 @@ public static class Program
 	{
 		int nth = 1, hash = path.LastIndexOf('#');
 		if (hash > 0) { nth = int.Parse(path.Substring(hash + 1)); path = path.Substring(0, hash); }
-		var all = EngineHost.AllObjects().Where(g => path.StartsWith("/") ? PathOf(g.transform) == path : (PathOf(g.transform)).EndsWith("/" + path)).ToList();
+		var all = EngineHost.AllObjects().Where(g => path.StartsWith("/") ? PathOf(g.transform) == path : PathOf(g.transform).EndsWith("/" + path)).ToList();
 		var found = all.Where(g => g.activeInHierarchy).Concat(all.Where(g => !g.activeInHierarchy)).ElementAtOrDefault(nth - 1);
 		if (found != null) return found;
 		// An object named after a component class that the scene would hold is made with it when first addressed.

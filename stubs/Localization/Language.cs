@@ -24,15 +24,13 @@ public static class Language
 		Dictionary<string, string> entries;
 		if (sheets.TryGetValue(sheet, out entries)) return entries;
 		entries = new Dictionary<string, string>();
-		TextAsset asset = Resources.Load<TextAsset>("Languages/" + sheet);
-		if (asset != null)
-			foreach (string raw in asset.text.Split('\n'))
-			{
-				string line = raw.Trim();
-				int eq = line.IndexOf('=');
-				if (line.Length == 0 || line[0] == '#' || eq < 0) continue;
-				entries[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim().Replace("\\n", "\n");
-			}
+		foreach (string raw in Resources.Load<TextAsset>("Languages/" + sheet).text.Split('\n'))
+		{
+			string line = raw.Trim();
+			int eq = line.IndexOf('=');
+			if (eq < 0 || line[0] == '#') continue;
+			entries[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim().Replace("\\n", "\n");
+		}
 		sheets[sheet] = entries;
 		return entries;
 	}

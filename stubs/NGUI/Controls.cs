@@ -2,40 +2,32 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>A check box: a click flips it; toggles of the same group (not 0) are exclusive.</summary>
+/// <summary>A check box: a click flips it.</summary>
 public class UIToggle : MonoBehaviour
 {
-	static List<UIToggle> list = new List<UIToggle>();
-
 	/// <summary>The toggle whose onChange is running.</summary>
 	public static UIToggle current;
 
-	public int group;
-	public bool startsActive;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	bool mValue, mStarted;
 
-	/// <summary>Before Start the value is startsActive; a group keeps one toggle on.</summary>
+	/// <summary>A change runs onChange; before Start the value is only kept, and Start runs onChange.</summary>
 	public bool value
 	{
-		get { return mStarted ? mValue : startsActive; }
+		get { return mValue; }
 		set
 		{
-			if (!mStarted) startsActive = value;
-			else if (group == 0 || value) set(value);
+			bool was = mValue;
+			mValue = value;
+			if (mStarted && was != value) changed();
 		}
 	}
-
-	void OnEnable() { list.Add(this); }
-
-	void OnDisable() { list.Remove(this); }
 
 	void Start()
 	{
 		mStarted = true;
-		mValue = !startsActive;
-		set(startsActive);
+		changed();
 	}
 
 	/// <summary>A click flips the value unless the toggle's collider is off.</summary>
@@ -45,13 +37,8 @@ public class UIToggle : MonoBehaviour
 		if (enabled && (c == null || c.enabled)) value = !value;
 	}
 
-	void set(bool state)
+	void changed()
 	{
-		if (mValue == state) return;
-		if (state && group != 0)
-			foreach (UIToggle t in list.ToArray())
-				if (t != this && t.group == group) t.set(false);
-		mValue = state;
 		UIToggle before = current;
 		current = this;
 		EventDelegate.Execute(onChange);
@@ -59,46 +46,26 @@ public class UIToggle : MonoBehaviour
 	}
 }
 
-/// <summary>A text field: its text is set by code or by the host; each change fires onChange.</summary>
+/// <summary>A text field. Nothing types into it here, so its value stays empty.</summary>
 public class UIInput : MonoBehaviour
 {
-	/// <summary>The input whose onChange is running.</summary>
-	public static UIInput current;
 	/// <summary>The input that has the keyboard focus.</summary>
 	public static UIInput selection;
 
 	public List<EventDelegate> onChange = new List<EventDelegate>();
-	public Color activeTextColor = Color.white;
-	public Color caretColor = new Color(1f, 1f, 1f, 0.8f);
-	public Color selectionColor = new Color(1f, 0.875f, 0.553f, 0.5f);
-
-	string mValue = "";
-
-	public string value
-	{
-		get { return mValue; }
-		set
-		{
-			value = value ?? "";
-			if (mValue == value) return;
-			mValue = value;
-			UIInput before = current;
-			current = this;
-			EventDelegate.Execute(onChange);
-			current = before;
-		}
-	}
+	public Color activeTextColor, caretColor, selectionColor;
+	public string value = "";
 }
 
 /// <summary>A scrolled, clipped area. Nothing is clipped here, so scrolling only keeps its settings.</summary>
 public class UIScrollView : MonoBehaviour
 {
-	public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
+	public enum Movement { Horizontal, Vertical }
 
-	public Movement movement = Movement.Horizontal;
-	public UIWidget.Pivot contentPivot = UIWidget.Pivot.TopLeft;
+	public Movement movement;
+	public UIWidget.Pivot contentPivot;
 
-	/// <summary>Scrolls back to the start of the content.</summary>
+	/// <summary>NGUI scrolls back to the start of the content here; nothing is scrolled.</summary>
 	public void ResetPosition() { }
 }
 

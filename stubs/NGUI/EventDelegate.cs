@@ -22,40 +22,27 @@ public class EventDelegate
 	public EventDelegate(Callback call)
 	{
 		mCallback = call;
-		mTarget = call != null ? call.Target as MonoBehaviour : null;
-		mMethodName = call != null ? call.Method.Name : null;
+		mTarget = call.Target as MonoBehaviour;
+		mMethodName = call.Method.Name;
 	}
 
-	public MonoBehaviour target { get { return mTarget; } }
-	public string methodName { get { return mMethodName; } }
-
-	/// <summary>False once the behaviour it calls has been destroyed.</summary>
-	public bool isValid
+	void execute()
 	{
-		get
-		{
-			if (mCallback != null) return !(mCallback.Target is MonoBehaviour) || mTarget != null;
-			return mTarget != null && !string.IsNullOrEmpty(mMethodName);
-		}
-	}
-
-	public bool Execute()
-	{
-		if (!isValid) return false;
+		// A behaviour's callback or named method does nothing once the behaviour has been destroyed.
 		if (mCallback != null)
 		{
-			mCallback();
-			return true;
+			if (mTarget != null || !(mCallback.Target is MonoBehaviour)) mCallback();
+			return;
 		}
+		if (mTarget == null) return;
 		for (Type t = mTarget.GetType(); t != null; t = t.BaseType)
 		{
 			MethodInfo m = t.GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
 			if (m == null) continue;
 			m.Invoke(mTarget, null);
-			return true;
+			return;
 		}
 		Debug.LogError("Could not find method '" + mMethodName + "' on " + mTarget.GetType());
-		return false;
 	}
 
 	/// <summary>Two delegates are the same when they call the same method of the same object.</summary>
@@ -67,34 +54,22 @@ public class EventDelegate
 		return ReferenceEquals(mTarget, other.mTarget) && mMethodName == other.mMethodName;
 	}
 
-	public override int GetHashCode() { return mMethodName != null ? mMethodName.GetHashCode() : 0; }
+	public override int GetHashCode() { return mMethodName.GetHashCode(); }
 
 	/// <summary>Runs each delegate of the list in turn; the list may change while it runs.</summary>
 	public static void Execute(List<EventDelegate> list)
 	{
-		if (list == null) return;
-		for (int i = 0; i < list.Count; i++)
-			if (list[i] != null) list[i].Execute();
+		for (int i = 0; i < list.Count; i++) list[i].execute();
 	}
 
 	/// <summary>Adds a callback unless the list already holds it.</summary>
-	public static EventDelegate Add(List<EventDelegate> list, Callback callback)
+	public static void Add(List<EventDelegate> list, Callback callback)
 	{
-		return Add(list, new EventDelegate(callback));
+		Add(list, new EventDelegate(callback));
 	}
 
-	/// <summary>Makes the callback the list's only delegate.</summary>
-	public static void Set(List<EventDelegate> list, Callback callback)
+	public static void Add(List<EventDelegate> list, EventDelegate del)
 	{
-		list.Clear();
-		list.Add(new EventDelegate(callback));
-	}
-
-	public static EventDelegate Add(List<EventDelegate> list, EventDelegate del)
-	{
-		foreach (EventDelegate d in list)
-			if (d.Equals(del)) return d;
-		list.Add(del);
-		return del;
+		if (!list.Contains(del)) list.Add(del);
 	}
 }

@@ -29,7 +29,7 @@ public static class NGUITools
 	/// <summary>The first T on go or on one of its parents, or null.</summary>
 	public static T FindInParents<T>(GameObject go) where T : class
 	{
-		for (Transform t = go != null ? go.transform : null; t != null; t = t.parent)
+		for (Transform t = go.transform; t != null; t = t.parent)
 		{
 			T c = find<T>(t.gameObject);
 			if (c != null) return c;

@@ -101,7 +101,7 @@ namespace Vuforia
 		/// <summary>
 		/// The target targetName is made of the camera picture, so it is in front of the camera.
 		/// </summary>
-		public void BuildNewTarget(string targetName, float sceenSizeWidth)
+		public void BuildNewTarget(string targetName, float screenSizeWidth)
 		{
 			if (!scanning)
 				return;
