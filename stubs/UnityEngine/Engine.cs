@@ -12,13 +12,10 @@ namespace UnityEngine
 	{
 		internal static readonly List<Transform> roots = new List<Transform>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		internal static readonly List<Inv> invokes = new List<Inv>();
 		static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
 		static bool inFrame, inEndOfFrame;
 		internal static bool loading;
 		const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-		internal sealed class Inv { public MonoBehaviour owner; public string method; public float time, rate; }
 
 		#region hierarchy
 		internal static IEnumerable<Transform> Descendants(Transform t, bool self)
@@ -78,8 +75,7 @@ namespace UnityEngine
 				type = named != null && type.IsAssignableFrom(named) && !named.IsAbstract ? named : Concrete(type);
 			}
 			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type t in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-					if (t != null && !go.components.Any(t.IsInstanceOfType)) AddComponent(go, t, awake);
+				if (!go.components.Any(rc.m_Type0.IsInstanceOfType)) AddComponent(go, rc.m_Type0, awake);
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.go = go;
 			go.components.Add(c);
@@ -119,13 +115,6 @@ namespace UnityEngine
 			if (c != null || !go.placeholder || !typeof(Component).IsAssignableFrom(type)) return c;
 			c = InChildren(go, type, true).FirstOrDefault();
 			return c ?? AddComponent(EngineHost.CreatePlaceholder(type.Name, go.tr), type, true);
-		}
-
-		internal static IEnumerable<Component> InParents(GameObject go, Type type, bool includeInactive)
-		{
-			for (Transform t = go.tr; t != null; t = t.p)
-				if (includeInactive || t.go.activeInHierarchy)
-					foreach (Component c in t.go.components) if (type.IsInstanceOfType(c)) yield return c;
 		}
 
 		static readonly List<Component> filling = new List<Component>();
@@ -330,7 +319,6 @@ namespace UnityEngine
 			c.destroyed = true;
 			if (!(c is MonoBehaviour mb)) return;
 			StopCoroutines(mb, x => true);
-			invokes.RemoveAll(i => i.owner == mb);
 		}
 
 		static readonly MethodInfo clone = typeof(object).GetMethod("MemberwiseClone", All);
@@ -426,7 +414,7 @@ namespace UnityEngine
 		}
 		#endregion
 
-		#region coroutines and invokes
+		#region coroutines
 		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string method)
 		{
 			if (routine == null) throw new NullReferenceException("routine is null");
@@ -435,7 +423,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine { owner = mb, root = routine, method = method };
+			Coroutine c = new Coroutine { owner = mb, method = method };
 			c.stack.Push(routine);
 			coroutines.Add(c);
 			Step(c);
@@ -458,7 +446,7 @@ namespace UnityEngine
 				catch (Exception ex) { Debug.LogException(ex); c.done = true; break; }
 				if (!more) { c.stack.Pop(); continue; }
 				object y = e.Current;
-				if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { c.stack.Push(nested); continue; }
+				if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
 				c.wait = y;
 				c.frame = Time.frameCount + (y is WaitForEndOfFrame && inFrame && !inEndOfFrame ? 0 : 1);
 				if (y is WaitForSeconds w) c.until = Time.time + w.seconds;
@@ -476,7 +464,6 @@ namespace UnityEngine
 			{
 				case WaitForSeconds _: return Time.time >= c.until;
 				case Coroutine sub: return sub.done;
-				case CustomYieldInstruction cy: return !cy.keepWaiting;
 				default: return true;
 			}
 		}
@@ -488,19 +475,6 @@ namespace UnityEngine
 				if (c.done) continue;
 				if (c.owner.destroyed) { c.done = true; coroutines.Remove(c); continue; }
 				if (Ready(c, endOfFrame)) Step(c);
-			}
-		}
-
-		internal static void AddInvoke(MonoBehaviour mb, string method, float time, float rate) =>
-			invokes.Add(new Inv { owner = mb, method = method, time = Time.time + time, rate = rate });
-
-		static void RunInvokes()
-		{
-			foreach (Inv i in invokes.ToArray())
-			{
-				if (!invokes.Contains(i) || Time.time < i.time) continue;
-				if (i.rate > 0f) i.time += i.rate; else invokes.Remove(i);
-				if (!i.owner.destroyed && i.owner.go.live) CallMessage(i.owner, i.method, null, false, out bool found);
 			}
 		}
 		#endregion
@@ -516,7 +490,6 @@ namespace UnityEngine
 				bool Runs(MonoBehaviour m) => !m.destroyed && m.on && m.go.live;
 				foreach (MonoBehaviour m in all) if (!m.started && Runs(m)) { m.started = true; Life(m, "Start"); }
 				foreach (MonoBehaviour m in all) if (m.started && Runs(m)) Life(m, "Update");
-				RunInvokes();
 				RunCoroutines(false);
 				foreach (MonoBehaviour m in all) if (m.started && Runs(m)) Life(m, "LateUpdate");
 				inEndOfFrame = true;

@@ -43,18 +43,12 @@ namespace UnityEngine
 			Engine.WakeAll();
 		}
 
-		public static bool IsPlaceholder(GameObject go) => go != null && go.placeholder;
-
 		public static void RunFrame() => Engine.RunFrame();
 
 		// Every live GameObject in the scene, roots and descendants, active or not, in hierarchy order.
 		public static IEnumerable<GameObject> AllObjects() => Engine.SceneTransforms().Select(t => t.go).ToList();
 
-		public static IEnumerable<GameObject> Roots() => Engine.roots.Where(t => !t.destroyed).Select(t => t.go).ToList();
-
 		public static void PressKey(KeyCode key) => Input.PressKey(key);
 		public static void Tap(Vector2 screenPos) => Input.Tap(screenPos);
-		public static void Hold(Vector2 screenPos) => Input.Hold(screenPos);
-		public static void Release() => Input.Release();
 	}
 }
