@@ -70,9 +70,7 @@ namespace UnityEngine
 			if (type.IsAbstract)
 			{
 				if (!go.placeholder) { Debug.LogError("Cannot add component of type '" + type.Name + "' because it is abstract."); return null; }
-				// A prefab named after a subclass of the type holds that subclass; otherwise a blank one.
-				Type named = type.Assembly.GetType(go.name.Replace("(Clone)", ""));
-				type = named != null && type.IsAssignableFrom(named) && !named.IsAbstract ? named : Concrete(type);
+				type = Concrete(type);
 			}
 			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
 				if (!go.components.Any(rc.m_Type0.IsInstanceOfType)) AddComponent(go, rc.m_Type0, awake);
