@@ -21,6 +21,7 @@ public static class Program
 		{
 			if (args[i] == "--platform" && i + 1 < args.Length) android = args[++i].Equals("Android", StringComparison.OrdinalIgnoreCase);
 			else if (args[i] == "--prefs" && i + 1 < args.Length) prefs = args[++i];
+			else if (args[i] == "--seed" && i + 1 < args.Length) UnityEngine.Random.InitState(int.Parse(args[++i], CultureInfo.InvariantCulture));
 		}
 		Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(prefs)));
 		EngineHost.PlayerPrefsPath = prefs;

@@ -18,6 +18,8 @@ static class HostRun
 		info.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Host.dll"));
 		info.ArgumentList.Add("--prefs");
 		info.ArgumentList.Add(prefs);
+		info.ArgumentList.Add("--seed");
+		info.ArgumentList.Add("0");
 		if (platform != null) { info.ArgumentList.Add("--platform"); info.ArgumentList.Add(platform); }
 		using Process p = Process.Start(info);
 		var err = p.StandardError.ReadToEndAsync();

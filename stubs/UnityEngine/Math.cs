@@ -253,9 +253,10 @@ namespace UnityEngine
 
 	public static partial class Random
 	{
-		static System.Random rng = new System.Random(0);
+		static System.Random rng = new System.Random();
 		public static void InitState(int s) { rng = new System.Random(s); }
-		public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
+		// Includes both ends, as the engine documents.
+		public static float Range(float min, float max) => min + rng.Next(0, (1 << 24) + 1) / (float)(1 << 24) * (max - min);
 		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
 	}
 }
