@@ -17,14 +17,12 @@ static class SceneContent
 		popup.AddComponent<UIPanel>().alpha = 0f;
 		TweenAlpha fade = popup.AddComponent<TweenAlpha>();
 		fade.from = 0f;
-		fade.enabled = false;
 		Children(popup, "NameLabel", "DescriptionLabel", "Sprite");
 
 		// The matrix hint fades in from nothing and holds its label.
 		GameObject hint = EngineHost.CreatePlaceholder("TutorialMatrix", uiRoot.Find("TutorialGUI"));
 		TweenAlpha hintFade = hint.AddComponent<TweenAlpha>();
 		hintFade.from = 0f;
-		hintFade.enabled = false;
 		Children(hint, "TutorialLabel");
 	}
 
@@ -35,7 +33,6 @@ static class SceneContent
 		Children(panel, labels);
 		TweenPosition tween = panel.AddComponent<TweenPosition>();
 		tween.to = new Vector3(-300f, 0f, 0f);
-		tween.enabled = false;
 		GameObject scroll = EngineHost.CreatePlaceholder(scrollName, panel.transform);
 		Component filler = visor.gameObject.AddComponent(script);
 		System.Reflection.FieldInfo field = script.GetField("scrollview");

@@ -24,7 +24,7 @@ public class AugmentedRealityActivity : Activity
 	}
 	#endregion
 
-	public GameObject _ARCameraGO { get; private set; }
+	public GameObject _ARCameraGO;
 	private GameObject noARCamera;
 
 	void Awake()

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public abstract class BaseLearnMenuActivity : Activity
 {
-	public LearnMenuGUI LearnMenuGUI_Control { get; private set; }
+	public LearnMenuGUI LearnMenuGUI_Control;
 
 	protected Color colorBackground;
 	protected Color colorHeaderBar;

@@ -29,7 +29,7 @@ public class ClickPlayActivity : Activity
 	[HideInInspector]
 	public bool isUDT = true;
 
-	public ClickPlayUserGUI clickPlayUserGUI { get; private set; }
+	public ClickPlayUserGUI clickPlayUserGUI;
 	private UserDefinedTargetBuildingBehaviour targetBuilder;
 
 	void Awake()

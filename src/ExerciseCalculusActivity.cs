@@ -17,8 +17,7 @@ public class ExerciseCalculusActivity : Activity
 	}
 	#endregion
 
-	// A property, not a field: the GUI is found in Awake, not assigned in the scene.
-	public ExerciseCalculusGUI exerciseCalculusGUI { get; private set; }
+	public ExerciseCalculusGUI exerciseCalculusGUI;
 	private int rightAnswers;
 	private bool wasBackRequest;
 	/// <summary>

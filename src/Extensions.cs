@@ -7,8 +7,7 @@ using UnityEngine;
 public static class Extensions
 {
 	/// <summary>
-	/// The first descendant with that name, else t.Find(name): null in Unity, a new blank child
-	/// when t is a placeholder of the engine stand-in.
+	/// The first descendant with that name, else t.Find(name).
 	/// </summary>
 	public static Transform FindChildByName(this Transform t, string name)
 	{

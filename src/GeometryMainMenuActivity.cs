@@ -1,4 +1,5 @@
 using UnityEngine;
+using quarolio.pelvezo.utils;
 
 /// <summary>
 /// Root menu; also owns the back or exit handling while it is open.

@@ -1,5 +1,3 @@
-// Makes the namespace visible to the callers that do not import it (GeometryMainMenuActivity).
-global using quarolio.pelvezo.utils;
 using UnityEngine;
 
 namespace quarolio.pelvezo.utils

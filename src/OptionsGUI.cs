@@ -12,7 +12,7 @@ public class OptionsGUI : Gui
 	/// </summary>
 	public UIWidget[] colouredWidgets = new UIWidget[0];
 
-	public UIToggle soundToggle { get; private set; }
+	public UIToggle soundToggle;
 	private UILabel headerLabel;
 	private UILabel soundLabel;
 

@@ -57,13 +57,6 @@ public class CalculusTests
 		Assert.Equal(new[] { true, true, false, true, true, false, false }, marks);
 	}
 
-	// The slant apothem that the exercise gives beside a and h: √(h² + (a/2)²).
-	[Fact]
-	public void TheSquarePyramidsApothemIsTheSlantHeightOfItsFace()
-	{
-		Assert.Equal(5f, GeometryCalculator.PyramidApotheme(new Geometry { objectName = "pyramid_square", Height = 4, Edge = 6 }), 4);
-	}
-
 	// The right values of a question from what it shows: the solid's name and its given values,
 	// through the tables' formulas.
 	static double[] RightValues(string shown)

@@ -60,7 +60,7 @@ public class UIInput : MonoBehaviour
 /// <summary>A scrolled, clipped area. Nothing is clipped here, so scrolling only keeps its settings.</summary>
 public class UIScrollView : MonoBehaviour
 {
-	public enum Movement { Horizontal, Vertical }
+	public enum Movement { Vertical }
 
 	public Movement movement;
 	public UIWidget.Pivot contentPivot;

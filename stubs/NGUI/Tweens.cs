@@ -96,7 +96,7 @@ public class TweenScale : UITweener
 	public Vector3 from = Vector3.one;
 	public Vector3 to = Vector3.one;
 
-	public Vector3 value { get { return transform.localScale; } set { transform.localScale = value; } }
+	public Vector3 value { set { transform.localScale = value; } }
 
 	protected override void OnUpdate(float factor) { value = from * (1f - factor) + to * factor; }
 }
@@ -107,15 +107,9 @@ public class TweenColor : UITweener
 	public Color from = Color.white;
 	public Color to = Color.white;
 
-	Color mColor = Color.white;
-
 	UIWidget widget { get { return GetComponentsInChildren<UIWidget>(true).FirstOrDefault(); } }
 
-	public Color value
-	{
-		get { UIWidget w = widget; return w != null ? w.color : mColor; }
-		set { UIWidget w = widget; if (w != null) w.color = value; else mColor = value; }
-	}
+	public Color value { set { UIWidget w = widget; if (w != null) w.color = value; } }
 
 	protected override void OnUpdate(float factor) { value = Color.Lerp(from, to, factor); }
 }

@@ -78,5 +78,5 @@ public class UIPanel : UIRect
 
 public static class NGUIText
 {
-	public enum Alignment { Automatic, Left, Right }
+	public enum Alignment { Left, Right }
 }

@@ -138,10 +138,7 @@ namespace UnityEngine
 			string name = path.Substring(path.LastIndexOf('/') + 1);
 			if (file != null) o = new TextAsset(File.ReadAllBytes(file)) { name = name };
 			else if (prefab) o = EngineHost.CreateAsset(name);
-			else if (type.IsAssignableFrom(typeof(Texture2D))) o = new Texture2D { name = name };
-			else if (type == typeof(Material)) o = new Material { name = name };
 			else if (type == typeof(TextAsset)) o = new TextAsset("") { name = name };
-			else if (typeof(ScriptableObject).IsAssignableFrom(type) && !type.IsAbstract) { o = ScriptableObject.CreateInstance(type); o.name = name; }
 			else if (!type.IsAbstract) { o = (Object)Activator.CreateInstance(type, true); o.name = name; }
 			else return null;
 			cache[key] = o;

@@ -128,7 +128,7 @@ namespace UnityEngine
 				for (Type t = c.GetType(); t != null && t.Assembly != typeof(Engine).Assembly; t = t.BaseType)
 					foreach (FieldInfo f in t.GetFields(All | BindingFlags.DeclaredOnly))
 					{
-						if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
+						if (f.IsInitOnly || f.IsNotSerialized || !f.IsPublic) continue;
 						Type ft = f.FieldType;
 						// A serialized array is never null in a loaded scene: with no scene content it is empty.
 						if (ft.IsArray) { if (f.GetValue(c) == null) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0)); continue; }
@@ -327,7 +327,7 @@ namespace UnityEngine
 			GameObject src = original as GameObject ?? (original as Component)?.go;
 			if (src == null)
 			{
-				Object copy = original is Material m ? new Material(m) : (Object)clone.Invoke(original, null);
+				Object copy = (Object)clone.Invoke(original, null);
 				copy.Renew();
 				copy.name = original.name + "(Clone)";
 				return copy;

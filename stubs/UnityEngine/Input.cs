@@ -16,7 +16,6 @@ namespace UnityEngine
 	public enum KeyCode
 	{
 		Backspace = 8, Escape = 27, Comma = 44,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
 		I = 105, O = 111,
 		Keypad0 = 256, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9, KeypadPeriod = 266
 	}

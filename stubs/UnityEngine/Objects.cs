@@ -128,11 +128,6 @@ namespace UnityEngine
 		public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, c => c.method == methodName);
 	}
 
-	public partial class ScriptableObject : Object
-	{
-		public static ScriptableObject CreateInstance(Type type) => (ScriptableObject)Activator.CreateInstance(type, true);
-	}
-
 	public sealed partial class WaitForEndOfFrame { }
 	public sealed partial class WaitForSeconds
 	{
@@ -150,7 +145,6 @@ namespace UnityEngine
 		internal bool done;
 	}
 
-	[AttributeUsage(AttributeTargets.Field)] public sealed partial class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed partial class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed partial class RequireComponent : Attribute
 	{

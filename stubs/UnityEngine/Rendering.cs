@@ -9,17 +9,11 @@ namespace UnityEngine
 
 	public partial class Material : Object
 	{
-		readonly Dictionary<string, object> props = new Dictionary<string, object>();
 		internal Material() { }
-		public Material(Material source) { name = source.name; foreach (KeyValuePair<string, object> kv in source.props) props[kv.Key] = kv.Value; }
-		public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-		T Get<T>(string n, T d) => props.TryGetValue(n, out object v) && v is T t ? t : d;
-		public Texture GetTexture(string n) => Get<Texture>(n, null);
-		public void SetTexture(string n, Texture t) => props[n] = t;
+		public Texture mainTexture;
 	}
 
 	public partial class Texture : Object { }
-	public partial class Texture2D : Texture { }
 
 	public partial class TextAsset : Object
 	{
@@ -41,7 +35,7 @@ namespace UnityEngine
 
 	public partial class MeshFilter : Component
 	{
-		public Mesh sharedMesh { get; set; }
+		public Mesh sharedMesh { get; }
 	}
 
 	public partial class Renderer : Component
@@ -49,43 +43,28 @@ namespace UnityEngine
 		Material[] _shared = new Material[0];
 		// A renderer of the scene that no art fills holds one blank material.
 		Material[] shared { get => _shared.Length == 0 && gameObject.placeholder ? (_shared = new[] { new Material() }) : _shared; set => _shared = value; }
-		bool instanced;
-		public bool enabled { get; set; } = true;
+		public bool enabled = true;
 		public Material sharedMaterial { get => shared.Length > 0 ? shared[0] : null; set => shared = new[] { value }; }
-		public Material material
-		{
-			get
-			{
-				if (!instanced && shared.Length > 0 && shared[0] != null) { shared[0] = new Material(shared[0]) { name = shared[0].name + " (Instance)" }; instanced = true; }
-				return sharedMaterial;
-			}
-			set { sharedMaterial = value; instanced = true; }
-		}
-		public bool castShadows { get; set; } = true;
-		public bool receiveShadows { get; set; } = true;
+		public Material material { set => sharedMaterial = value; }
+		public bool castShadows = true, receiveShadows = true;
 	}
 	public partial class MeshRenderer : Renderer { }
 
 	public partial class LineRenderer : Renderer
 	{
 		Vector3[] points = new Vector3[0];
-		public bool useWorldSpace { get; set; } = true;
-		public float startWidth { get; set; } = 1f;
-		public float endWidth { get; set; } = 1f;
-		public int positionCount { get => points.Length; set => Array.Resize(ref points, Math.Max(0, value)); }
-		[Obsolete] public void SetVertexCount(int count) => positionCount = count;
+		float startWidth = 1f, endWidth = 1f;
+		public bool useWorldSpace = true;
+		[Obsolete] public void SetVertexCount(int count) => Array.Resize(ref points, Math.Max(0, count));
 		[Obsolete] public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
 		public void SetPosition(int index, Vector3 position) => points[index] = position;
 	}
 
 	public partial class Camera : Behaviour
 	{
-		public float fieldOfView { get; set; } = 60f;
-		public bool orthographic { get; set; }
-		public float orthographicSize { get; set; } = 5f;
-		public float nearClipPlane { get; set; } = 0.3f;
-		public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
-		public Rect pixelRect => new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height);
+		// A perspective view over the whole screen.
+		const float fieldOfView = 60f, nearClipPlane = 0.3f;
+		public Rect pixelRect => new Rect(0, 0, Screen.width, Screen.height);
 		public int pixelWidth => (int)pixelRect.width;
 		public int pixelHeight => (int)pixelRect.height;
 		public float aspect => pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f;
@@ -94,14 +73,12 @@ namespace UnityEngine
 		{
 			get
 			{
-				Camera c = (Camera)Engine.SceneObjects(typeof(Camera)).FirstOrDefault(o => ((Camera)o).enabled && ((Camera)o).gameObject.tag == "MainCamera");
-				return c ?? GameObject.Find("Main Camera")?.GetComponent<Camera>();
+				return (Camera)Engine.SceneObjects(typeof(Camera)).FirstOrDefault(o => ((Camera)o).enabled && ((Camera)o).gameObject.tag == "MainCamera");
 			}
 		}
 
 		// Half extents of the view at depth z in camera space.
-		Vector2 Half(float z) => orthographic ? new Vector2(orthographicSize * aspect, orthographicSize)
-			: new Vector2(Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * z * aspect, Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * z);
+		Vector2 Half(float z) => new Vector2(Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * z * aspect, Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * z);
 		public Vector3 ViewportToWorldPoint(Vector3 v)
 		{
 			Vector2 h = Half(v.z);
@@ -113,7 +90,7 @@ namespace UnityEngine
 		{
 			Vector3 near = ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane));
 			Vector3 far = ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane + 1f));
-			return new Ray(orthographic ? near : transform.position, far - near);
+			return new Ray(transform.position, far - near);
 		}
 		public Ray ScreenPointToRay(Vector3 s) => ViewportPointToRay(ScreenToViewportPoint(s));
 	}
@@ -125,7 +102,7 @@ namespace UnityEngine
 	public partial class BoxCollider : Collider { }
 	public partial class MeshCollider : Collider
 	{
-		public Mesh sharedMesh { get; set; }
+		public Mesh sharedMesh;
 	}
 
 	public partial struct RaycastHit
@@ -156,59 +133,43 @@ namespace UnityEngine
 		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask) => Hit(ray, maxDistance, layerMask, out RaycastHit h) ? new[] { h } : new RaycastHit[0];
 	}
 
-	public partial class AnimationClip : Object
-	{
-		public float length { get; set; }
-	}
+	public partial class AnimationClip : Object { }
 
 	public partial class AnimationState
 	{
-		public AnimationClip clip { get; internal set; }
-		public float speed { get; set; } = 1f;
-		public float time { get; set; }
-		public float normalizedTime { get => length > 0f ? time / length : time; set => time = length > 0f ? value * length : value; }
-		public float length => clip != null ? clip.length : 0f;
+		public float speed = 1f, normalizedTime;
 	}
 
 	public partial class Animation : Behaviour
 	{
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-		AnimationClip main;
-		public AnimationClip clip { get => main; set { main = value; if (value != null) AddClip(value, value.name); } }
-		// On a placeholder a missing state is made with a blank clip (the clips are prefab content).
+		// The clips are prefab content: there is none, and so nothing ever plays.
+		public AnimationClip clip { get; }
+		// On a placeholder a missing state is made.
 		public AnimationState this[string name]
 		{
 			get
 			{
-				if (!states.TryGetValue(name, out AnimationState s) && gameObject.placeholder) AddClip(new AnimationClip { name = name }, name);
-				return states.TryGetValue(name, out s) ? s : null;
+				if (!states.TryGetValue(name, out AnimationState s) && gameObject.placeholder) states[name] = s = new AnimationState();
+				return s;
 			}
 		}
-		public void AddClip(AnimationClip clip, string newName) => states[newName] = new AnimationState { clip = clip };
-		// A clip with no length ends at once, so nothing is ever playing.
 		public bool IsPlaying(string name) => false;
-		public bool Play()
-		{
-			AnimationState s = main != null ? this[main.name] : null;
-			if (s == null) return false;
-			s.time = s.length;
-			return true;
-		}
+		public bool Play() => false;
 	}
 
 	public partial class Animator : Behaviour
 	{
-		readonly Dictionary<string, object> values = new Dictionary<string, object>();
-		public void SetTrigger(string name) => values[name] = true;
+		public void SetTrigger(string name) { }
 	}
 
 	public partial class AudioClip : Object { }
 
 	public partial class AudioSource : Behaviour
 	{
-		public AudioClip clip { get; set; }
-		public float volume { get; set; } = 1f;
-		public bool loop { get; set; }
+		public AudioClip clip;
+		public float volume = 1f;
+		public bool loop;
 		public void Play() { }
 		public void PlayDelayed(float delay) => Play();
 	}

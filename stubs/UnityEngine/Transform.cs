@@ -41,9 +41,9 @@ namespace UnityEngine
 		public Transform Find(string n) => Engine.FindChild(this, n);
 
 		public Vector3 localPosition { get => lp; set => lp = value; }
-		public Quaternion localRotation { get => lr; set => lr = Quaternion.Normalize(value); }
+		public Quaternion localRotation { set => lr = Quaternion.Normalize(value); }
 		public Vector3 localScale { get => ls; set => ls = value; }
-		public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
+		public Vector3 localEulerAngles { set => lr = Quaternion.Euler(value); }
 		public Vector3 position
 		{
 			get => p != null ? p.TransformPoint(lp) : lp;
@@ -54,11 +54,11 @@ namespace UnityEngine
 			get => p != null ? p.rotation * lr : lr;
 			set => lr = Quaternion.Normalize(p != null ? Quaternion.Inverse(p.rotation) * value : value);
 		}
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+		public Vector3 eulerAngles { set => rotation = Quaternion.Euler(value); }
 		public Vector3 lossyScale => p != null ? Vector3.Scale(p.lossyScale, ls) : ls;
-		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-		public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
-		public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
+		public Vector3 forward => rotation * Vector3.forward;
+		public Vector3 up => rotation * Vector3.up;
+		public Vector3 right => rotation * Vector3.right;
 
 		public Vector3 TransformPoint(Vector3 v) { v = lr * Vector3.Scale(ls, v) + lp; return p != null ? p.TransformPoint(v) : v; }
 		public Vector3 InverseTransformPoint(Vector3 v)

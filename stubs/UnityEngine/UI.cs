@@ -4,7 +4,7 @@ namespace UnityEngine.EventSystems
 {
 	public partial class PointerEventData
 	{
-		public Vector2 delta { get; set; }
+		public Vector2 delta { get; }
 	}
 }
 
@@ -14,7 +14,7 @@ namespace UnityEngine.UI
 
 	public partial class Text : MonoBehaviour
 	{
-		[SerializeField] string m_Text = "";
+		string m_Text = "";
 		public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
 	}
 
@@ -22,7 +22,7 @@ namespace UnityEngine.UI
 	{
 		Vector2 normalized;
 		public bool horizontal = true, vertical = true;
-		public Vector2 normalizedPosition { get => normalized; set => normalized = value; }
+		public Vector2 normalizedPosition { set => normalized = value; }
 		public float horizontalNormalizedPosition { get => normalized.x; set => normalizedPosition = new Vector2(value, normalized.y); }
 		public float verticalNormalizedPosition { get => normalized.y; set => normalizedPosition = new Vector2(normalized.x, value); }
 
