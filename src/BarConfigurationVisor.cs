@@ -155,6 +155,7 @@ public class BarConfigurationVisor : BarConfiguration {
 		// Unsubscribes everything init subscribed, so repeated init/finish cycles do not stack
 		// handlers that fire more than once.
 		OnSwitchObliqueTrigger -= VisorActivity.instance.VisorGUI_Control.ProcessObliqueSwitch;
+		VisorActivity.instance.OnExitVisorTrigger -= ForceCloseAR;
 			
 		GeometryVisorActivity.instance.currentGeometry.OnAnimationBeginTrigger -= BlockButtons;
 		GeometryVisorActivity.instance.currentGeometry.OnAnimationFinishTrigger -= ResetButtons;
@@ -226,10 +227,10 @@ public class BarConfigurationVisor : BarConfiguration {
 			VisorActivity.instance.closeDescriptionPanel();
 			SetButton("description", ButtonState.INACTIVE);
 		}
-		// Buttons stay locked until the panel tween ends. The handler is added on every press and
-		// never removed in the shown code, so calls to ProcessPanelTweenFinish pile up with each
-		// press.
+		// Buttons stay locked until the panel tween ends. The handler is taken off before it is
+		// added, so it is subscribed once however often the button is pressed.
 		BlockButtons();
+		VisorActivity.instance.OnPanelTweenFinishTrigger -= ProcessPanelTweenFinish;
 		VisorActivity.instance.OnPanelTweenFinishTrigger += ProcessPanelTweenFinish;
 	}
 
@@ -246,6 +247,7 @@ public class BarConfigurationVisor : BarConfiguration {
 			SetButton("formula", ButtonState.INACTIVE);
 		}
 		BlockButtons();
+		VisorActivity.instance.OnPanelTweenFinishTrigger -= ProcessPanelTweenFinish;
 		VisorActivity.instance.OnPanelTweenFinishTrigger += ProcessPanelTweenFinish;
 	}
 
@@ -673,7 +675,7 @@ public class BarConfigurationVisor : BarConfiguration {
 				SetButton("oblique", ButtonState.BLOCKED);
 			}
 			
-			if (isOblique && !VisorActivity.instance.isPanelAnimation){
+			if (isOblique && !VisorActivity.instance.isPanelAnimation && curGeometry.isFolded()){
 				SetButton("oblique", ButtonState.ACTIVE);
 			}
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class CalculusFormulas : MonoBehaviour {
 
@@ -291,8 +292,8 @@ public class CalculusFormulas : MonoBehaviour {
     /// <summary>
     /// Lays out one of the fixed collections by its enum value; the int is cast without a range
     /// check. Row names come from "text" plus a suffix and expressions from "formula" plus the same
-    /// suffix, with no " = " appended here, unlike the string-array overload. Rows 0 and 1 are
-    /// never activated here, so this relies on Awake or an earlier call having left them visible.
+    /// suffix, with no " = " appended here, unlike the string-array overload. Row 1, which the
+    /// one-key string set hides, is shown again; row 0 is never hidden.
     /// </summary>
     public void SetFormulaSet(int to)
     {
@@ -321,6 +322,8 @@ public class CalculusFormulas : MonoBehaviour {
         formulaInput[1].activeTextColor = new Color32(0, 103, 202, 255);
         formulaInput[2].activeTextColor = new Color32(0, 103, 202, 255);
         formulaInput[3].activeTextColor = new Color32(0, 103, 202, 255);
+        formulaNameLabels[1].gameObject.SetActive(true);
+        formulaObjects[1].SetActive(true);
         
         switch (formulaCollection)
         {
@@ -340,7 +343,7 @@ public class CalculusFormulas : MonoBehaviour {
                 formulaRightLabels2[0].SetTokens(formulaUtils.GetTokensFromExpression("cm^2", false));
                 formulaRightLabels2[1].SetTokens(formulaUtils.GetTokensFromExpression("cm^3", false));
                 break;
-            // REGULAR_NOVOL has no volume row, yet its second row, the total, is given cm³.
+            // REGULAR_NOVOL has no volume row: face and total areas in cm².
             case FormulaCollections.REGULAR_NOVOL:
                 numberOfFormulas = 2;
                 formulaNameLabels[2].gameObject.SetActive(false);
@@ -352,9 +355,9 @@ public class CalculusFormulas : MonoBehaviour {
                 formulaLeftLabels[0].SetTokens(formulaUtils.GetTokensFromExpression(Language.Get(formula + textOfFormulasRegular_novol[0], sheet), false));
                 formulaLeftLabels[1].SetTokens(formulaUtils.GetTokensFromExpression(Language.Get(formula + textOfFormulasRegular_novol[1], sheet), false));
                 formulaRightLabels[0].SetTokens(formulaUtils.GetTokensFromExpression("cm^2", false));
-                formulaRightLabels[1].SetTokens(formulaUtils.GetTokensFromExpression("cm^3", false));
+                formulaRightLabels[1].SetTokens(formulaUtils.GetTokensFromExpression("cm^2", false));
                 formulaRightLabels2[0].SetTokens(formulaUtils.GetTokensFromExpression("cm^2", false));
-                formulaRightLabels2[1].SetTokens(formulaUtils.GetTokensFromExpression("cm^3", false));
+                formulaRightLabels2[1].SetTokens(formulaUtils.GetTokensFromExpression("cm^2", false));
                 break;
             // Face and total areas in cm² followed by volume in cm³.
             case FormulaCollections.REGULAR:
@@ -376,9 +379,7 @@ public class CalculusFormulas : MonoBehaviour {
                 formulaRightLabels2[1].SetTokens(formulaUtils.GetTokensFromExpression("cm^2", false));
                 formulaRightLabels2[2].SetTokens(formulaUtils.GetTokensFromExpression("cm^3", false));
                 break;
-            // Base, side and total areas in cm² followed by volume in cm³; only this case
-            // re-activates name labels 0 and 1, and formulaObjects 0 and 1 are still left as they
-            // are.
+            // Base, side and total areas in cm² followed by volume in cm³.
             case FormulaCollections.REST:
                 numberOfFormulas = 4;
                 formulaNameLabels[0].gameObject.SetActive(true);
@@ -435,14 +436,14 @@ public class CalculusFormulas : MonoBehaviour {
         for (int i = 0; i < numberOfFormulas; i++)
         {
             string str = formulaInput[i].value;
-            // An empty input becomes the sentinel -999.9 instead of failing to parse, so a blank
-            // answer still yields a number and is compared like any other value. Non-numeric text
-            // still reaches double.Parse and throws FormatException, and parsing follows the
-            // current culture's decimal separator.
-            if (str == string.Empty) {
-                str = "-999.9";
+            // An empty or non-numeric input becomes the sentinel -999.9, so it still yields a
+            // number and is graded like any other value. A comma or a dot is the decimal
+            // separator, whatever the device's culture.
+            double value;
+            if (!double.TryParse(str.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out value)) {
+                value = -999.9;
             }
-            double value = Math.Round(double.Parse(str), 1);
+            value = Math.Round(value, 1);
             values[i] = value;
         }
         return values;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -362,14 +363,14 @@ public class CalculusFormulas2 : MonoBehaviour
 		formulaRightLabels2[1].gameObject.SetActive(false);
 		formulaRightLabels2[2].gameObject.SetActive(false);
 		formulaRightLabels2[3].gameObject.SetActive(false);
-			
+		// Slot one may have been hidden by a one-formula string set; slot zero is never hidden.
+		formulaNameLabels[1].gameObject.SetActive(true);
+		formulaObjects[1].SetActive(true);
 
 		switch (formulaCollection)
 		{
 			case FormulaCollections.SPHERE:
 
-				// Only slots two and three are toggled in the two-slot cases, so slots zero and
-				// one rely on having been activated earlier, in Awake or a previous call.
 				numberOfFormulas = 2;
 
 				formulaNameLabels[2].gameObject.SetActive(false);
@@ -399,12 +400,10 @@ public class CalculusFormulas2 : MonoBehaviour
 				formulaLeftLabels[0].SetTokens(formulaUtils.GetTokensFromExpression(Language.Get(this.formula + textOfFormulasRegular_novol[0], sheet)));
 				formulaLeftLabels[1].SetTokens(formulaUtils.GetTokensFromExpression(Language.Get(this.formula + textOfFormulasRegular_novol[1], sheet)));
 				formulaRightLabels[0].SetTokens(formulaUtils.GetTokensFromExpression("cm^2"));
-				// The second slot of this collection is given cm^3 even though its key is
-				// "_total", the same key that gets cm^2 in the other collections.
-				formulaRightLabels[1].SetTokens(formulaUtils.GetTokensFromExpression("cm^3"));
+				formulaRightLabels[1].SetTokens(formulaUtils.GetTokensFromExpression("cm^2"));
 
 				formulaRightLabels2[0].SetTokens(formulaUtils.GetTokensFromExpression("cm^2"));
-				formulaRightLabels2[1].SetTokens(formulaUtils.GetTokensFromExpression("cm^3"));
+				formulaRightLabels2[1].SetTokens(formulaUtils.GetTokensFromExpression("cm^2"));
 				break;
 			case FormulaCollections.REGULAR:
 
@@ -432,8 +431,6 @@ public class CalculusFormulas2 : MonoBehaviour
 
 				numberOfFormulas = 4;
 
-				// Name labels are all re-enabled here, but formulaObjects[0] and [1] are not; they
-				// stay as Awake or a previous call left them.
 				formulaNameLabels[0].gameObject.SetActive(true);
 				formulaNameLabels[1].gameObject.SetActive(true);
 				formulaNameLabels[2].gameObject.SetActive(true);
@@ -490,9 +487,8 @@ public class CalculusFormulas2 : MonoBehaviour
 		{
 			string inputText = formulaLabel[i].text;
 			// An empty field is turned into -999.9 so that double.Parse does not throw and the
-			// slot still yields a number; the caller sees -999.9 for every blank answer. Text that
-			// is not a number, such as a lone "." or "-", still reaches double.Parse and throws
-			// FormatException.
+			// slot still yields a number; the caller sees -999.9 for every blank answer. The numpad
+			// types a dot, so the text is read with the invariant culture.
 			if (inputText == string.Empty)
 			{
 				inputText = "-999.9";
@@ -501,7 +497,7 @@ public class CalculusFormulas2 : MonoBehaviour
 			// becomes 12.3 and 12.35 becomes 12.4 under the default banker's rounding of
 			// Math.Round (12.25 would give 12.2). A caller comparing against a reference should
 			// round the reference the same way.
-			double answer = Math.Round(double.Parse(inputText), 1);
+			double answer = Math.Round(double.Parse(inputText, CultureInfo.InvariantCulture), 1);
 			result[i] = answer;
 		}
 		return result;

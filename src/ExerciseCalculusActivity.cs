@@ -170,6 +170,8 @@ public class ExerciseCalculusActivity : Activity
 			// grading the last question twice.
 			inCorrectMode = true;
 		} else {
+			exerciseCalculusGUI.checkButton.GetComponentInChildren<UILabel>().text =
+				Language.Get("check", "ExerciseGeneral").ToUpper();
 			// The first question skips the loading screen. Later questions show it while the next
 			// one is built.
 			if (isFirstTime) {

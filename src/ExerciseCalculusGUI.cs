@@ -90,9 +90,7 @@ public class ExerciseCalculusGUI : Gui {
 		resultsTimeLabel.text = Language.Get("results_time", sheetGeneral);
 		resultsResetLabel.text = Language.Get("results_reset", sheetGeneral).ToUpper();
 		
-		// The check button reuses the "results_reset" text, so it reads the same as the reset
-		// button.
-		checkButtonLabel.text = Language.Get("results_reset", sheetGeneral).ToUpper();
+		checkButtonLabel.text = Language.Get("check", sheetGeneral).ToUpper();
 		
 		base.refresh();
 	}

@@ -178,9 +178,7 @@ public class ExerciseMatrixActivity : Activity
 		exerciseMatrixGUI.ShowLegend(true);
 		
 		if (exercise.IsRoundFinished()) {
-			// Mathf.Round turns the fraction into 0 or 1 (or 0.5 rounding to even), so the
-			// analytics value only marks whether the learner scored more or less than half.
-			float ratio = Mathf.Round((float)rightAnswers / exercise.totalExercises);
+			float ratio = (float)rightAnswers / exercise.totalExercises;
 			Analytics.GetInstance().SendEvent("Exercise", "Finish exercise matrix", ratio.ToString());
 			
 			exerciseMatrixGUI.SetResultsScore(rightAnswers, exercise.totalExercises - 
@@ -188,6 +186,8 @@ public class ExerciseMatrixActivity : Activity
 			exerciseMatrixGUI.ShowResults();
 			
 		} else {
+			exerciseMatrixGUI.checkButton.GetComponentInChildren<UILabel>().text = 
+				Language.Get("check", "ExerciseGeneral").ToUpper();
 			// The first question skips the loading screen. Later questions show it while the next
 			// one is built.
 			if(isFirstTime)

@@ -131,8 +131,7 @@ public class ExerciseMatrixGUI : Gui {
 		resultsScoreLabel.text = Language.Get("results_score", languageSheetGeneral);
 		resultsTimeLabel.text = Language.Get("results_time", languageSheetGeneral);
 		resultsResetLabel.text = Language.Get("results_reset", languageSheetGeneral).ToUpper();
-		// The check button shows the same text as the reset button in the results popup.
-		checkButtonLabel.text = Language.Get("results_reset", languageSheetGeneral).ToUpper();
+		checkButtonLabel.text = Language.Get("check", languageSheetGeneral).ToUpper();
 
 		legendRight.text = Language.Get("rights",languageSheetGeneral).ToUpper();
 		legendWrong.text = Language.Get("wrongs", languageSheetGeneral).ToUpper();

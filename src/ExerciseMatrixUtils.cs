@@ -250,7 +250,8 @@ public class ExerciseMatrixUtils {
 		} while (ready == false && attemptsLimitCount < attemptsLimit);
 		
 		options = new List<string>(preCorrectsGeos);
-		int numberFailsToAdd = selectableGeos - options.Count;
+		// When the attempts ran out, there may be fewer fails than cells left: the grid is smaller.
+		int numberFailsToAdd = Math.Min(selectableGeos - options.Count, preFailsGeos.Count);
 		
 		for (int i = 0; i < numberFailsToAdd; i++) {
 			options.Add(preFailsGeos[i]);
@@ -259,7 +260,7 @@ public class ExerciseMatrixUtils {
 		List<string> geoQ = ShuffleGeometries(options);
 
 		// The flags are recomputed after shuffling, so selectables[i] lines up with geoQ[i].
-		for (int i = 0; i < selectableGeos; i++) {
+		for (int i = 0; i < geoQ.Count; i++) {
 			selectables[i] = CompareCharacteristics(question,GeometryData.geometries[geoQ[i].ToString()].Characteristics as List<Characteristic>);
 		}
 
@@ -300,6 +301,7 @@ public class ExerciseMatrixUtils {
 			thresholdExceptions = new List<string>();
 		}
 		List<string> familiesAccomplished = new List<string>();
+		int configuredThreshold = this.currentThreshold;
 		for (int i = 0; i < number; i++) {
 			string newChar = "char" + UnityEngine.Random.Range(1, selectableCharacteristics);
 			int attempts = 0;
@@ -329,6 +331,11 @@ public class ExerciseMatrixUtils {
 			if (groups.ContainsKey(newChar)) {
 				familiesAccomplished.AddRange(groups[newChar]);
 			}
+		}
+		// The relaxing holds for this question only.
+		if (this.currentThreshold != configuredThreshold) {
+			this.currentThreshold = configuredThreshold;
+			this.CalculateBannedCharacteristics();
 		}
 		return result;
 	}
@@ -365,11 +372,11 @@ public class ExerciseMatrixUtils {
 				ban = true;
 			}
 			
-			if (iteratedGeo.isOblique && !banOblique) {
+			if (iteratedGeo.isOblique && banOblique) {
 				ban = true;
 			}
 			
-			if (iteratedGeo.hasIrregularBase && !banIrregularBase) {
+			if (iteratedGeo.hasIrregularBase && banIrregularBase) {
 				ban = true;
 			}
 			

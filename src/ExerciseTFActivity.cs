@@ -158,6 +158,7 @@ public class ExerciseTFActivity : Activity {
 		} else {
 			// Left in corrected mode after the results, so the check button cannot grade the last question again.
 			_isCorrectMode = false;
+			exerciseTFGUI.checkButton.GetComponentInChildren<UILabel>().text = Language.Get("check", "ExerciseGeneral").ToUpper();
             // The first exercise skips the loading screen; later ones show it while the next one
             // is prepared.
             if (isFirstTime)

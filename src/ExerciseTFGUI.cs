@@ -113,8 +113,7 @@ public class ExerciseTFGUI : Gui {
 		resultsScoreLabel.text = Language.Get("results_score", sheet);
 		resultsTimeLabel.text  = Language.Get("results_time", sheet);
 		resultsResetLabel.text = Language.Get("results_reset", sheet).ToUpper();
-		// The check button shows the reset text, not a separate check string.
-		checkButtonLabel.text = Language.Get("results_reset", sheet).ToUpper();
+		checkButtonLabel.text = Language.Get("check", sheet).ToUpper();
 		
 		// help buttons
 		tLabel.text = Language.Get("true_initial", sheetTF).ToUpper(); 

@@ -233,11 +233,10 @@ public class ExerciseTFUtils {
 		List<Characteristic> characts = ListUtils.Shuffle(geo.Characteristics) as List<Characteristic>;
 		List<string> bannedChars = new List<string>();
 		Dictionary<string, List<string> > charClasses = GeometryData.characteristicGroups;
-		// Float Random.Range includes both ends, and flooring means the upper bound comes up only
-		// on an exact hit. With 4 characteristics the range is [1,3], which in practice yields 1
-		// or 2.
-		this.numberCorrectCharsWanted = Mathf.FloorToInt(UnityEngine.Random.Range(
-			(float)numberCorrectCharsWantedCeiling, (float)numberCorrectCharsWantedFloor));
+		// Int Random.Range excludes its maximum, so one is added to keep the upper bound. With 4
+		// characteristics the range is [1,3].
+		this.numberCorrectCharsWanted = UnityEngine.Random.Range(
+			numberCorrectCharsWantedCeiling, numberCorrectCharsWantedFloor + 1);
 		List<string> correctCharsLocal = new List<string>();
         int numberCorrectCarsLocalActual = 0;
 

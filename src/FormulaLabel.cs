@@ -86,11 +86,18 @@ public class FormulaLabel : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Rebuilds the layout from a new token list. The prefab name is re-derived from fontType and
-	/// the sizes from fontSize before any token is laid out, because every Add* call reads them.
-	/// The list must produce at least one object, since the panel anchors to the last one.
+	/// Rebuilds the layout from a new token list, dropping the pieces of the previous one. The
+	/// prefab name is re-derived from fontType and the sizes from fontSize before any token is laid
+	/// out, because every Add* call reads them. The list must produce at least one object, since
+	/// the panel anchors to the last one.
 	/// </summary>
 	public void SetTokens(List<string> to) {
+		foreach (GameObject old in objects) {
+			Destroy(old);
+		}
+		objects.Clear();
+		fractions = null;
+		fractionPositions = null;
 		SetFont (fontType);
 		RecalculateSizes();
 		tokens = to;

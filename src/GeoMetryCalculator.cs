@@ -18,7 +18,7 @@ public static class GeometryCalculator
 		if(geo.objectName.Contains("pyramid_square"))  {
 			return Mathf.Sqrt(geo.Height*geo.Height + Mathf.Pow((geo.Edge/2),2));
 		}else if(geo.objectName.Contains("pyramid_triangle"))  {
-			return (((Mathf.Sqrt (3)) / 6) * geo.Edge);
+			return Mathf.Sqrt(geo.Height*geo.Height + Mathf.Pow(((Mathf.Sqrt (3)) / 6) * geo.Edge, 2));
 		}else if(geo.objectName.Contains("pyramid_pentagon"))  {
 			return 1;
 		}else if(geo.objectName.Contains("pyramid_hexagon"))  {

@@ -229,9 +229,7 @@ public static class GeometryData {
             List<string> columValues = MatrixParserCSV.Instance.getValuesFromRow(key.Trim()) as List<string>;
             Geometry geometry = new Geometry();
 
-            // Unlike the other caches, this id is stored untrimmed. getGeometryByID trims its
-            // argument, so a key with surrounding spaces cannot be found.
-            geometry.id = key;
+            geometry.id = key.Trim();
             geometry.objectName = columValues[0];
             geometry.family = (Geometry.Family)Enum.Parse(typeof(Geometry.Family), columValues[1].ToUpper());
             if(!columValues[2].Equals(string.Empty)) {
@@ -413,11 +411,13 @@ public static class GeometryData {
     private static void instantiateGeometry() {
 
         // Creates one inactive instance per geometry from Resources/Geometries/<objectName>. Any
-        // failure, such as a missing prefab or component, is logged and skipped. As a result,
+        // failure, such as a missing prefab or component, is logged and skipped, and an instance
+        // already made is destroyed. As a result,
         // instantiatedGeometry can hold fewer entries than geometries.
         foreach(KeyValuePair<string,Geometry> keyVal in geometries) {
+            GameObject go = null;
             try {
-                GameObject go = UnityEngine.Object.Instantiate(Resources.Load("Geometries/" + keyVal.Value.objectName)) as GameObject;
+                go = UnityEngine.Object.Instantiate(Resources.Load("Geometries/" + keyVal.Value.objectName)) as GameObject;
                 go.GetComponent<MonoGeometry>().geometry = GeometryData.getGeometryByID(keyVal.Key);
                 if (go.GetComponent<MonoGeometry>().geometry == null) {
                     Debug.LogWarning("la geometria " + go + " no tiene Geometry asiganda");
@@ -425,6 +425,9 @@ public static class GeometryData {
                 go.SetActive(false);
                 instantiatedGeometry.Add(go);
             } catch {
+                if (go != null) {
+                    UnityEngine.Object.Destroy(go);
+                }
                 UnityEngine.Debug.LogWarning("No se encuentra la geometria: " + keyVal.Value.objectName);
             }
         }

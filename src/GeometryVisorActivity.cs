@@ -47,7 +47,7 @@ public class GeometryVisorActivity : Activity
 	// Use this for initialization
 	public override bool init ()
 	{
-		if (base.init ()) {
+		if (!base.init ()) {
 			return false;
 		}
 
@@ -93,7 +93,7 @@ public class GeometryVisorActivity : Activity
 	
 	public override bool finish ()
 	{
-		if (base.finish ())
+		if (!base.finish ())
 			return false;
 		instance.currentGeometry.resetGeometry();
 		ClickPlayActivity.instance.clickPlayUserGUI.help.onSelectMarker2Trigger -= attachToMarker2;
@@ -130,8 +130,8 @@ public class GeometryVisorActivity : Activity
 		
 		DettachGeometry ();
         GameObject marker2 = GameObject.Find ("marker2");
-        currentGeometry.transform.parent = marker2.transform;
 		if(marker2 != null) {
+			currentGeometry.transform.parent = marker2.transform;
 			marker2.GetComponent<MyTrackableEventHandler>().showChild();
 		}
 		
@@ -146,7 +146,7 @@ public class GeometryVisorActivity : Activity
 		// Detaching resets local position and rotation to identity; scale is kept.
 		currentGeometry.transform.parent = null;
         currentGeometry.transform.localPosition = Vector3.zero;
-        currentGeometry.transform.rotation = new Quaternion ();
+        currentGeometry.transform.rotation = Quaternion.identity;
 
 		// The first capability is on only outside AR, matching showGeometry.
 		currentGeometry.setCapabilities (!AppPlayerPrefs.AR, true, true);

@@ -20,7 +20,7 @@ public class HorizontalSeparator : MonoBehaviour {
 			span = (screenWidth - sidebarWidth) / 3.0f;
 
 			if (isSidebarOnRightSide) {
-				horizontalCorrection = -((screenWidth + sidebarWidth) / 2.0f);
+				horizontalCorrection = (screenWidth + sidebarWidth) / 2.0f;
 			} else {
 				horizontalCorrection = (screenWidth + sidebarWidth) / 2.0f;
 			}			

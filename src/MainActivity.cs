@@ -143,7 +143,9 @@ public class MainActivity : Activity, Observer
 	void HandleLog(string logString, string stackTrace, LogType type)
 	{
 	    // The file is opened in append mode and closed for each message, so every log line is
-	    // flushed at once.
+	    // flushed at once. Where its folder does not exist nothing is written.
+	    if (!Directory.Exists(Path.GetDirectoryName(filePath)))
+	        return;
 	    using (var writer = new StreamWriter(filePath, true))
 	    {
 			writer.WriteLine("[ GEOMETRY ] " + logString);

@@ -280,7 +280,7 @@ public class MonoGeometry : MonoBehaviour
                 }
                 else
                 {
-                   this.gameObject.transform.rotation = new Quaternion(0, 0, 0, 0);
+                   this.gameObject.transform.rotation = Quaternion.identity;
                    this.gameObject.transform.localPosition = new Vector3(0, 0, 0);
                 }
 

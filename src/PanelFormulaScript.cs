@@ -230,7 +230,8 @@ public class PanelFormulaScript : MonoBehaviour
     {
         StringBuilder builder = new StringBuilder();
 
-        int count = dict.Count;
+        // Only the faces with an area formula are joined, so only they are counted.
+        int count = dict.Count(entry => !entry.Key.areaFormulaEval.Equals(string.Empty));
         foreach (KeyValuePair<Face, int> entry in dict)
         {
             if (!entry.Key.areaFormulaEval.Equals(string.Empty))
@@ -261,10 +262,8 @@ public class PanelFormulaScript : MonoBehaviour
                     builder.Append(close + " +;+ ");
                 else                    
                     builder.Append(close + " + ");
+                count--;
             }
-            // count is decremented for skipped faces too, so only the final entry of the
-            // dictionary gets the closing form with no trailing plus.
-            count--;
         }
         return builder.ToString();
     }

@@ -36,8 +36,8 @@ public class ScrollRectSnapValuesMoreGames : MonoBehaviour
         {
             points = new float[screens];
             // With screens = 5, stepSize is 0.25 and points are 0, 0.25, 0.5, 0.75, 1. With
-            // screens = 1 the divisor is zero and stepSize becomes infinity.
-            stepSize = 1.0f / (screens - 1);
+            // screens = 1 the only point is 0.
+            stepSize = 1.0f / Mathf.Max(screens - 1, 1);
             for (int i = 0; i < screens; i++)
             {
                 points[i] = i * stepSize;
@@ -45,7 +45,7 @@ public class ScrollRectSnapValuesMoreGames : MonoBehaviour
         }
         else
         {
-            points[0] = 0;
+            points = new float[1];
         }
     }
 
@@ -83,15 +83,14 @@ public class ScrollRectSnapValuesMoreGames : MonoBehaviour
             {
                 if (scroll.horizontal == true && snapInH)
                 {
-                    // FindNearest returns a page index 0 to 4, and dividing by 4 turns it into a
-                    // normalized position.
-                    targetH = FindNearest(scroll.horizontalNormalizedPosition, points) / 4f;
+                    // FindNearest returns the index of the nearest page point.
+                    targetH = points[FindNearest(scroll.horizontalNormalizedPosition, points)];
 
                     LerpH = true;
                 }
                 if (scroll.vertical == true && snapInV)
                 {
-                    targetV = FindNearest(scroll.verticalNormalizedPosition, points) / 4f;
+                    targetV = points[FindNearest(scroll.verticalNormalizedPosition, points)];
 
                     LerpV = true;
                 }
@@ -115,11 +114,15 @@ public class ScrollRectSnapValuesMoreGames : MonoBehaviour
     private int FindNearest(float f, float[] array)
     {
         float distance = Mathf.Infinity;
-        // f × 2600 then ÷ 650 rounds f × 4 to the nearest integer: 0.6 gives 1560, then 2.4, then
-        // 2. The array and distance are not used.
-        int output = System.Convert.ToInt32(f * 2600);
-
-        output = System.Convert.ToInt32(output/650f);
+        int output = 0;
+        for (int i = 0; i < array.Length; i++)
+        {
+            if (Mathf.Abs(array[i] - f) < distance)
+            {
+                distance = Mathf.Abs(array[i] - f);
+                output = i;
+            }
+        }
 
         return output;
     }

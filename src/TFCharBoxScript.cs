@@ -82,8 +82,8 @@ public class TFCharBoxScript : MonoBehaviour {
 
 
     /// <summary>
-    /// Removes the item shown and returns it. Taking the last remaining item leaves the list empty,
-    /// and the label lookup at index 0 then throws.
+    /// Removes the item shown and returns it. Taking the last remaining item leaves the list empty
+    /// and the label blank.
     /// </summary>
     public string GetCurrentChar() {
         string retString = chars[currentChar];
@@ -91,14 +91,19 @@ public class TFCharBoxScript : MonoBehaviour {
 
         if (currentChar > chars.Count - 1) { currentChar = 0; }
 
-        currentCharLabel.text = GeometryData.characteristics[chars[currentChar]].Text;
+        if (chars.Count == 0) {
+            currentCharLabel.text = string.Empty;
+        }
+        else {
+            currentCharLabel.text = GeometryData.characteristics[chars[currentChar]].Text;
+        }
 
         UpdateArrowLogic();
         return retString;
     }
 
     /// <summary>
-    /// Stops at the last item. On an empty list the index becomes -1 and the lookup throws.
+    /// Stops at the last item. On an empty list the next arrow is hidden, so it is not called.
     /// </summary>
     public void NextChar() {
         currentChar++;
@@ -154,8 +159,7 @@ public class TFCharBoxScript : MonoBehaviour {
     }
 
     /// <summary>
-    /// With one item both arrows are hidden. With an empty list the previous arrow is hidden
-    /// because the index is 0, and the next arrow stays visible.
+    /// With one item, or none, both arrows are hidden.
     /// </summary>
     void UpdateArrowLogic() {
         previousButton.SetActive(true);
@@ -164,7 +168,7 @@ public class TFCharBoxScript : MonoBehaviour {
         if (currentChar == 0) {
             previousButton.SetActive(false);
         }
-        if (currentChar == chars.Count - 1) {
+        if (currentChar >= chars.Count - 1) {
             nextButton.SetActive(false);
         }
     }

@@ -122,15 +122,19 @@ public class TutorialGUI : Gui {
 		tutorialMatrix.SetActive(true);
 		tutorialMatrix.GetComponent<TweenAlpha>().PlayForward();
 		// The hint closes itself; ForceHideTutorialMatrix is needed only to close it early.
-		StartCoroutine(CloseTutorial());
+		// Started by name so ForceHideTutorialMatrix can stop it.
+		StartCoroutine("CloseTutorial");
 	}
 
 	// instantly hides tutorial
 	public void ForceHideTutorialMatrix() {
 		TweenAlpha anim = tutorialMatrix.GetComponent<TweenAlpha>();
+		// A pending CloseTutorial would fade out the next hint early.
+		StopCoroutine("CloseTutorial");
 		// Puts the tween back at its start value, so the next PlayForward fades in from
 		// transparent.
 		anim.value = anim.from;
+		anim.tweenFactor = 0f;
 		tutorialMatrix.SetActive(false);
 		GeometryPlayerPrefs.tutorialMatrixFinished = true;
 	}

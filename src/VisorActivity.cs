@@ -324,8 +324,8 @@ public class VisorActivity : Activity
 		VisorGUI_Control.descriptionTweenAlpha.enabled = false;
 		
 		descriptionTweenPosition.PlayForward();
-		// A new EventDelegate is added to onFinished on every open and close.
-		descriptionTweenPosition.onFinished.Add(new EventDelegate(this, "ProcessDescriptionTweenEnd"));
+		// EventDelegate.Add keeps one handler however often the panel opens and closes.
+		EventDelegate.Add(descriptionTweenPosition.onFinished, new EventDelegate(this, "ProcessDescriptionTweenEnd"));
 		
 		VisorGUI_Control.descriptionTweenAlpha.value = VisorGUI_Control.descriptionTweenAlpha.from;
 		VisorGUI_Control.descriptionTweenAlpha.ResetToBeginning();
@@ -342,7 +342,7 @@ public class VisorActivity : Activity
 		isPanelDescriptionOpen = false;
 		isPanelAnimation = true;
 		descriptionTweenPosition.PlayReverse();
-		descriptionTweenPosition.onFinished.Add(new EventDelegate(this, "ProcessDescriptionTweenEnd"));
+		EventDelegate.Add(descriptionTweenPosition.onFinished, new EventDelegate(this, "ProcessDescriptionTweenEnd"));
 		
 		GeometryVisorActivity.instance.CanvasResizeBegin(this);
 
@@ -360,7 +360,7 @@ public class VisorActivity : Activity
 		VisorGUI_Control.formulaTweenAlpha.enabled = false;
 		
 		formulaTweenPosition.PlayForward();
-		formulaTweenPosition.onFinished.Add(new EventDelegate(this, "ProcessFormulaTweenEnd"));
+		EventDelegate.Add(formulaTweenPosition.onFinished, new EventDelegate(this, "ProcessFormulaTweenEnd"));
 		VisorGUI_Control.formulaTweenAlpha.value = VisorGUI_Control.formulaTweenAlpha.from;
 		VisorGUI_Control.formulaTweenAlpha.ResetToBeginning();
 		VisorGUI_Control.formulaScrollPanel.alpha = 0;
@@ -374,7 +374,7 @@ public class VisorActivity : Activity
 		isPanelFormulaOpen = false;
 		isPanelAnimation = true;
 		formulaTweenPosition.PlayReverse();
-		formulaTweenPosition.onFinished.Add(new EventDelegate(this, "ProcessFormulaTweenEnd"));
+		EventDelegate.Add(formulaTweenPosition.onFinished, new EventDelegate(this, "ProcessFormulaTweenEnd"));
 		headerTween.PlayReverse();
 		VisorGUI_Control.header.GetComponent<BoxCollider>().enabled = true;
 

@@ -14,6 +14,9 @@ public abstract class UITweener : MonoBehaviour
 
 	float mFactor, mDirection = 1f;
 
+	/// <summary>Where the tween stands, 0 at `from` and 1 at `to`; setting it samples nothing.</summary>
+	public float tweenFactor { set { mFactor = Mathf.Clamp01(value); } }
+
 	protected void Update()
 	{
 		mFactor += mDirection * Time.deltaTime / duration;
