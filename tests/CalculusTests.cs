@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using UnityEngine;
 using Xunit;
 
 /// <summary>The calculus exercise: a round through the program, and the rule that grades a slot.</summary>
@@ -25,6 +26,8 @@ public class CalculusTests
 		Assert.Contains("PopupGUI/PopupText: Pick at least one family to start.", look[1]);
 		Assert.DoesNotContain("ExerciseCalculusGUI", look[1]);
 		double[] first = RightValues(look[2]), second = RightValues(look[3]);
+		Assert.Contains("ExerciseCalculusGUI/CheckLabel: CHECK", look[2]);
+		Assert.Contains("ExerciseCalculusGUI/CheckButton/UILabel: CHECK", look[3]);
 
 		// The first question: slot 1 right and slot 2 wrong on the numpad, the rest left empty;
 		// the second all right on the keyboard.
@@ -55,6 +58,20 @@ public class CalculusTests
 		// -999.9 is what an empty slot reads as.
 		List<bool> marks = utils.CheckCorrectness(new[] { 6.9, 7.0, 6.8, 2.6, 2.5, 2.7, -999.9 });
 		Assert.Equal(new[] { true, true, false, true, true, false, false }, marks);
+	}
+
+	// The numpad types a dot: the answer reads the same where the culture writes a comma.
+	[Fact]
+	public void AnAnswerTypedWithADotReadsTheSameInACommaCulture()
+	{
+		Tables.Load();
+		CalculusFormulas2 formulas = EngineHost.CreatePlaceholder("CalculusCultureTest").AddComponent<CalculusFormulas2>();
+		formulas.SetFormulaSet(new[] { "V" });
+		((UILabel[])typeof(CalculusFormulas2).GetField("formulaLabel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(formulas))[0].text = "12.5";
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try { Assert.Equal(new[] { 12.5 }, formulas.GetValues()); }
+		finally { CultureInfo.CurrentCulture = culture; }
 	}
 
 	// The right values of a question from what it shows: the solid's name and its given values,

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -47,6 +48,26 @@ public class MatrixExerciseTests
 				}
 	}
 
+	/// <summary>The oblique and irregular-base options ban those solids when set, and only then.</summary>
+	[Fact]
+	public void ObliqueAndIrregularBaseOptionsBanThoseSolidsOnlyWhenSet()
+	{
+		Tables.Load();
+		ExerciseMatrixUtils utils = ExerciseMatrixUtils.getInstance();
+		FieldInfo banned = typeof(ExerciseMatrixUtils).GetField("bannedGeometries", BindingFlags.Instance | BindingFlags.NonPublic);
+		var prisms = new List<ExerciseMatrixUtils.Family> { ExerciseMatrixUtils.Family.PRISM };
+
+		utils.ConfigureExercise(prisms, ExerciseMatrixUtils.Threshold.GENERAL, false, false);
+		List<Geometry> kept = GeometryData.geometries.Values.Where(g => !((List<string>)banned.GetValue(utils)).Contains(g.id)).ToList();
+		Assert.Contains(kept, g => g.isOblique);
+		Assert.Contains(kept, g => g.hasIrregularBase);
+
+		utils.ConfigureExercise(prisms, ExerciseMatrixUtils.Threshold.GENERAL, true, true);
+		kept = GeometryData.geometries.Values.Where(g => !((List<string>)banned.GetValue(utils)).Contains(g.id)).ToList();
+		Assert.NotEmpty(kept);
+		Assert.DoesNotContain(kept, g => g.isOblique || g.hasIrregularBase);
+	}
+
 	const string Start = @"click ExercisesButton
 click GuessButton
 click ExerciseMatrixConfigurationGUI/ExercisesBox/ButtonSendMessage
@@ -85,13 +106,27 @@ wait 1
 		}
 		Assert.NotEqual("", taps);
 
-		string output = HostRun.Run(Start + taps + Check + "show\n" + Check + "wait 1\n" + Check + Check + "wait 1\nshow");
+		string output = HostRun.Run(Start + taps + Check + "show\n" + Check + "wait 1\nshow\n" + Check + Check + "wait 1\nshow");
 		string[] shows = output.Split("== show");
 		Assert.Contains("/ExerciseMatrixGUI/CheckButton/UILabel: NEXT", shows[1]);
+		Assert.Contains("/ExerciseMatrixGUI/CheckLabel: CHECK", shows[1]);
 		Assert.DoesNotContain("/HeaderBox/ScoreNumberLabel: 0\n", shows[1]);
-		Assert.Contains("/MessageResults/RightResultsLabelNumber: 1", shows[2]);
-		Assert.Contains("/MessageResults/WrongResultsLabelNumber: 1", shows[2]);
-		Assert.Contains("/MessageResults/ResultsTitleLabel: RESULTS", shows[2]);
+		Assert.Contains("/ExerciseMatrixGUI/CheckButton/UILabel: CHECK", shows[2]);
+		Assert.Contains("/MessageResults/RightResultsLabelNumber: 1", shows[3]);
+		Assert.Contains("/MessageResults/WrongResultsLabelNumber: 1", shows[3]);
+		Assert.Contains("/MessageResults/ResultsTitleLabel: RESULTS", shows[3]);
+	}
+
+	/// <summary>
+	/// The hint shown again soon after the round was left stays its own three seconds: the close
+	/// timer of the first showing does not fade it out.
+	/// </summary>
+	[Fact]
+	public void HintShownAgainIsNotClosedByTheFirstShowingsTimer()
+	{
+		string output = HostRun.Run(Start.Replace("wait 1\n", "") + "key escape\nclick PopupAcceptButton\nkey o\n" +
+			"click ExerciseMatrixConfigurationGUI/StartButton/ButtonSendMessage\nwait 1.7\nshow");
+		Assert.Contains("/UI Root/TutorialGUI/TutorialMatrix/TutorialLabel: ", output);
 	}
 
 	/// <summary>A cell dropped on the visor surface opens the matrix visor; escape returns to the same question, asking nothing.</summary>

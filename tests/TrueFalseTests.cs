@@ -31,6 +31,9 @@ click ExerciseTFConfigurationGUI/PopupCharacteristics/AcceptButton/Button
 		string round = Config + "click ExerciseTFConfigurationGUI/FamilyBox/PrismCheck\nclick ExerciseTFConfigurationGUI/FamilyBox/PyramidCheck\n" + Start + Check + Check;
 		string probe = HostRun.Run(round + "show");
 		Assert.Contains("ExerciseTFGUI/HeaderBox/QuestionLabel: 2/2", probe);
+		// The next question is to be checked, and the button says so.
+		Assert.Contains("ExerciseTFGUI/CheckButton/UILabel: CHECK", probe);
+		Assert.Contains("ExerciseTFGUI/CheckLabel: CHECK", probe);
 		List<string> ids = probe.Split('\n').Where(l => l.Contains(Row))
 			.Select(l => GeometryData.characteristics.Values.Single(c => c.Text == l.Substring(l.IndexOf(Row) + Row.Length).TrimEnd('\r')).id).ToList();
 		Assert.Equal(3, ids.Count);
