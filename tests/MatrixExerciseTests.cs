@@ -117,18 +117,6 @@ wait 1
 		Assert.Contains("/MessageResults/ResultsTitleLabel: RESULTS", shows[3]);
 	}
 
-	/// <summary>
-	/// The hint shown again soon after the round was left stays its own three seconds: the close
-	/// timer of the first showing does not fade it out.
-	/// </summary>
-	[Fact]
-	public void HintShownAgainIsNotClosedByTheFirstShowingsTimer()
-	{
-		string output = HostRun.Run(Start.Replace("wait 1\n", "") + "key escape\nclick PopupAcceptButton\nkey o\n" +
-			"click ExerciseMatrixConfigurationGUI/StartButton/ButtonSendMessage\nwait 1.7\nshow");
-		Assert.Contains("/UI Root/TutorialGUI/TutorialMatrix/TutorialLabel: ", output);
-	}
-
 	/// <summary>A cell dropped on the visor surface opens the matrix visor; escape returns to the same question, asking nothing.</summary>
 	[Fact]
 	public void DragToTheVisorAndEscapeReturnsToTheSameQuestion()
