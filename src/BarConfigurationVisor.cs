@@ -190,23 +190,23 @@ public class BarConfigurationVisor : BarConfiguration {
 	//----------------
 		
 	public void configureAllButtons(GameObject parent, string definitionButtonMethod, string unfoldButtonMethod, string formulaButtonMethod, string obliqueButtonMethod, string arButtonMethod){
-		ButtonSendMessage scriptDescription = (ButtonSendMessage)descriptionButton.GetComponent<ButtonSendMessage>();	
+		ButtonSendMessage scriptDescription = descriptionButton.GetComponent<ButtonSendMessage>();	
 		scriptDescription.target = parent;
 		scriptDescription.message = definitionButtonMethod;
 		
-		ButtonSendMessage scriptOpen = (ButtonSendMessage)unfoldButton.GetComponent<ButtonSendMessage>();	
+		ButtonSendMessage scriptOpen = unfoldButton.GetComponent<ButtonSendMessage>();	
 		scriptOpen.target = parent;
 		scriptOpen.message = unfoldButtonMethod;	
 
-		ButtonSendMessage scriptFormula = (ButtonSendMessage)formulaButton.GetComponent<ButtonSendMessage>();	
+		ButtonSendMessage scriptFormula = formulaButton.GetComponent<ButtonSendMessage>();	
 		scriptFormula.target = parent;
 		scriptFormula.message = formulaButtonMethod;
 		
-		ButtonSendMessage scriptOblique = (ButtonSendMessage)obliqueButton.GetComponent<ButtonSendMessage>();	
+		ButtonSendMessage scriptOblique = obliqueButton.GetComponent<ButtonSendMessage>();	
 		scriptOblique.target = parent;
 		scriptOblique.message = obliqueButtonMethod;
 
-		ButtonSendMessage scriptAR = (ButtonSendMessage)arButton.GetComponent<ButtonSendMessage>();	
+		ButtonSendMessage scriptAR = arButton.GetComponent<ButtonSendMessage>();	
 		scriptAR.target = parent;
 		scriptAR.message = arButtonMethod;
 	}

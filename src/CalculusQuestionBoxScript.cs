@@ -245,8 +245,7 @@ public class CalculusQuestionBoxScript : MonoBehaviour {
         newBox.name = name;
 
 
-        CalculusFormulas2 temp = newBox.GetComponent<CalculusFormulas2>();
-        temp.SetFormulaSet(which);
+        newBox.GetComponent<CalculusFormulas2>().SetFormulaSet(which);
 
         
         float offset = -20.0f;
@@ -278,8 +277,7 @@ public class CalculusQuestionBoxScript : MonoBehaviour {
 
 
         //get Label and change text
-        UILabel temp = newBox.GetComponentInChildren<UILabel>();
-        temp.text = text;
+        newBox.GetComponentInChildren<UILabel>().text = text;
 
 
         float offset = -310.0f;

@@ -243,7 +243,7 @@ public class ExerciseCalculusGUI : Gui {
 		resultsRight.text = right.ToString();
 		resultsWrong.text = wrong.ToString();
 		resultsScore.text = score.ToString();
-		int minutes = (int)(time / 60);
+		int minutes = time / 60;
 		int seconds = time - (60 * minutes);
 		string timeText = minutes + ":" + seconds.ToString("00");
 		
@@ -281,7 +281,7 @@ public class ExerciseCalculusGUI : Gui {
 		
 		timeTopLabelText.text = Language.Get("time", sheetGeneral).ToUpper();
 		
-		int minutes = (int)(to / 60);
+		int minutes = to / 60;
 		int seconds = to - (60 * minutes);
 		string timeText = minutes + ":" + seconds.ToString("00");
 		

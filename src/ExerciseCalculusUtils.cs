@@ -309,8 +309,7 @@ public class ExerciseCalculusUtils
                 continue;
             }
             
-            double sol = fu.Calculate(new FormulaClass(formulaText), values);
-            correctValues[i] = sol;
+            correctValues[i] = fu.Calculate(new FormulaClass(formulaText), values);
         }
         for (; i < 4; i++) {
             correctValues[i] = -2;

@@ -261,7 +261,7 @@ public class ExerciseMatrixUtils {
 
 		// The flags are recomputed after shuffling, so selectables[i] lines up with geoQ[i].
 		for (int i = 0; i < geoQ.Count; i++) {
-			selectables[i] = CompareCharacteristics(question,GeometryData.geometries[geoQ[i].ToString()].Characteristics as List<Characteristic>);
+			selectables[i] = CompareCharacteristics(question,GeometryData.geometries[geoQ[i]].Characteristics as List<Characteristic>);
 		}
 
 		scriptQuestionBox.setQuestionBox(question);
@@ -283,8 +283,7 @@ public class ExerciseMatrixUtils {
 		foreach (Characteristic current in compareTo) {
 			idList.Add(current.id);
 		}
-		bool result = ListUtils.getInstance().IsContained(weHave, idList);
-		return result;
+		return ListUtils.getInstance().IsContained(weHave, idList);
 	}
 	
 	/// <summary>

@@ -186,7 +186,7 @@ public class ExerciseTFActivity : Activity {
 			this.exercise.SetTopLabels(this.exercise.GetRemainingTime(),this.exercise.GetTotalScore(),this.exercise.exerciseNumber);
 			// Restart the timer
 			this.exercise.ResetTimer();
-			GameObject temp = (GameObject)GeometryData.getGeometryObject(this.exercise.geo.id);
+			GameObject temp = GeometryData.getGeometryObject(this.exercise.geo.id);
 			GeometryVisorActivity.instance.showGeometry(temp, false, false, true,
 			                                            GeometryVisorActivity.Aligment.RIGHT, 50, 0, 25);
 			GeometryVisorActivity.instance.setBackground(GeometryVisorActivity.BackgroundType.SOLID);

@@ -50,8 +50,7 @@ public static class GeometryCalculator
 			return (edge / 2);
 		}else if(fa.shape.Contains("triangle"))  {
 			// Edge 6 gives 6 / (2·1.732), about 1.732.
-			float apothem = (edge / (2 * Mathf.Tan(pi / 3)));
-			return apothem;
+			return (edge / (2 * Mathf.Tan(pi / 3)));
 		}
 		return 0;
 	}

@@ -359,9 +359,9 @@ public static class GeometryData {
             // "abc" gives ["a","b","c"]. An empty cell creates no group for that key.
             for (string val = columValues[0]; val.Length > 0; val = val.Substring(1)) {
                 if (!characteristicGroups.ContainsKey(key)) {
-                    characteristicGroups[key.ToString()] = new List<string>();
+                    characteristicGroups[key] = new List<string>();
                 }
-                characteristicGroups[key.ToString()].Add(val[0].ToString());
+                characteristicGroups[key].Add(val[0].ToString());
             }
 		}
 	}

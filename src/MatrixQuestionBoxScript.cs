@@ -48,8 +48,7 @@ public class MatrixQuestionBoxScript : MonoBehaviour {
         a = addLabelQuestionBoldBox(Language.Get("exercise_matrix_question", languageSheet), parent);
 
         //add characteristics
-        int coR = chars.Length;
-        for (int i = 0; i < coR; ++i) {
+        for (int i = 0; i < chars.Length; ++i) {
             string unpunctuated = GeometryData.characteristics[chars[i]].Text;
 
             // Each label is anchored to the one created before it, so the list stacks downward in
@@ -193,8 +192,7 @@ public class MatrixQuestionBoxScript : MonoBehaviour {
 
 
         //get Label and change text
-        UILabel temp = newBox.GetComponentInChildren<UILabel>();
-        temp.text = text;
+        newBox.GetComponentInChildren<UILabel>().text = text;
 
 
         UIWidget box = newBox.GetComponent<UIWidget>();

@@ -81,7 +81,7 @@ public class MatrixVisorActivity : Activity
 		wasBackRequest = false;
 		// Home asks for confirmation first; ClosePopupExit is reached by message name only when
 		// the user confirms.
-		PopupActivity.instance.ShowPopupTwoButtons(Language.Get("close_message", "ExerciseGeneral") as string,
+		PopupActivity.instance.ShowPopupTwoButtons(Language.Get("close_message", "ExerciseGeneral"),
 			gameObject, "ClosePopupExit", false
 		);
 	}

@@ -354,7 +354,7 @@ public class MonoGeometry : MonoBehaviour
         Vector3 adjustedPos = _origPos;
         // The x offset grows with canvas width: a width of 300 moves the solid 24 units left.
         // adjustUnfoldedFigureToView uses the same offset.
-        adjustedPos.x -= Mathf.Abs((((float)VisorActivity.instance.GetCanvasWidth()) * 24) / 300);
+        adjustedPos.x -= Mathf.Abs((VisorActivity.instance.GetCanvasWidth() * 24) / 300);
 
         this.rotateTowards(_origQuatRot);
         this.moveTowards(adjustedPos);
@@ -368,7 +368,7 @@ public class MonoGeometry : MonoBehaviour
         // Depth is fixed at 315 in front of the camera; x is negated after the offset, so the
         // camera's x is mirrored as well.
         Vector3 adjustedPos = new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, 315);
-        adjustedPos.x += Mathf.Abs((((float)VisorActivity.instance.GetCanvasWidth()) * 24) / 300);
+        adjustedPos.x += Mathf.Abs((VisorActivity.instance.GetCanvasWidth() * 24) / 300);
         adjustedPos.x *= -1;
         
         if(this.transform.parent != null)

@@ -168,9 +168,8 @@ public class PanelFormulaScript : MonoBehaviour
         tmp2 = addSectionBox(Language.Get("legend", languageSheet), tmp2, false);
         if (legenda != null)
         {
-            var lLegenda = legenda.ToList();
             bool isFirst = true;
-            foreach (var legendEntry in lLegenda)
+            foreach (var legendEntry in legenda)
             {
                 // Each legend entry shows the variable's symbol (formula_ + key) next to its
                 // localized meaning.

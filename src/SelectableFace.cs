@@ -67,12 +67,11 @@ public class SelectableFace : MonoBehaviour
 
     private void changeMaterial()
     {
-        bool selectedValue = true;
         if (this._isSelected == false)
         {
             GetComponent<Renderer>().material = Resources.Load("Materials/GeometryMaterial") as Material;
         }
-        else if (this._isSelected == selectedValue)
+        else if (this._isSelected)
         {
             GetComponent<Renderer>().material = Resources.Load("Materials/GeometryMaterial2") as Material;
         }
@@ -80,12 +79,11 @@ public class SelectableFace : MonoBehaviour
 
     private void notifyRootGeometry()
     {
-        bool selectedValue = true;
         if (this._isSelected == false)
         {
             this.rootGeometry.GetComponent<MonoGeometry>().removeSelectedFace(face);
         }
-        else if (this._isSelected == selectedValue)
+        else if (this._isSelected)
         {
             this.rootGeometry.GetComponent<MonoGeometry>().addSelectedFace(face);
         }

@@ -121,10 +121,9 @@ public class TouchCamera : MonoBehaviour {
 			RaycastHit[] hits;
 			Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 			hits = Physics.RaycastAll (ray, 1000);
-			int count = 0;
 
 			if (hits.Length > 0) {
-				RaycastHit hit = hits [count];
+				RaycastHit hit = hits [0];
 				if (prevObjectSelected == null) {
 					prevObjectSelected = hit.transform.gameObject;
 					// Started by name so StopCoroutine("doubleClickTimer") can cancel it.

@@ -235,8 +235,7 @@ public class VisorActivity : Activity
 				}
 			}
 		}
-		IEnumerable<string> list3 = ListUtils.Shuffle<string>(list2);
-		tips.AddRange(list3);
+		tips.AddRange(ListUtils.Shuffle<string>(list2));
 		
 		List<string> list4 = new List<string>();
 		
@@ -244,8 +243,7 @@ public class VisorActivity : Activity
 		{
 			list4.Add(tipName);
 		}
-		IEnumerable<string> list5 = ListUtils.Shuffle<string>(list4);
-		tips.AddRange(list5);
+		tips.AddRange(ListUtils.Shuffle<string>(list4));
 	}
 
 	private string GetNextTip()
