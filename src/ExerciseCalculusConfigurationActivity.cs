@@ -81,7 +81,7 @@ public class ExerciseCalculusConfigurationActivity : Activity
 		EventDelegate.Add(gui.familyRevolutionToggle.onChange, OnRevolutionToggle);
 		EventDelegate.Add(gui.familyPyramidToggle.onChange, OnPyramidToggle);
 
-		GeometryBarActivity.instance.LoadConfiguration(true, 0, false);
+		GeometryBarActivity.instance.LoadConfiguration(true, (int) GeometryBarActivity.Configurations.NONE, false);
 
 		setState = State.OPENED;
 		return true;

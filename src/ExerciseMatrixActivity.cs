@@ -54,7 +54,7 @@ public class ExerciseMatrixActivity : Activity
 		
 		setState = State.OPENING;	
 
-        GeometryBarActivity.instance.LoadConfiguration(true, 2, false);
+        GeometryBarActivity.instance.LoadConfiguration(true, (int) GeometryBarActivity.Configurations.EXERCISE_MATRIX, false);
 
 		isFirstTime = true;
 		

@@ -85,7 +85,7 @@ public class ExerciseMatrixConfigurationActivity : Activity
 		EventDelegate.Add (ExerciseMatrixConfigurationGUI_Control.propertyObliqueToggle.onChange, OnObliqueToggle);
 		EventDelegate.Add (ExerciseMatrixConfigurationGUI_Control.propertyIrregularToggle.onChange, OnIrregularToggle);
 		
-        GeometryBarActivity.instance.LoadConfiguration(true, 0, false);
+        GeometryBarActivity.instance.LoadConfiguration(true, (int) GeometryBarActivity.Configurations.NONE, false);
 		
 		setState = State.OPENED;
 		return true;

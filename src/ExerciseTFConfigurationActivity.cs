@@ -89,7 +89,7 @@ public class ExerciseTFConfigurationActivity : Activity {
 		EventDelegate.Add(_exerciseTFConfigurationGUI.propertyIrregularToggle.onChange, OnIrregularToggle);
 		
 		//Toggle bar for exercise
-		GeometryBarActivity.instance.LoadConfiguration(true, 0, false);
+		GeometryBarActivity.instance.LoadConfiguration(true, (int) GeometryBarActivity.Configurations.NONE, false);
 		
 		setState = State.OPENED;
 		return true;

@@ -78,9 +78,9 @@ public class GeometryLearnMenuActivity : BaseLearnMenuActivity
 		// init has completed.
 		setState = Activity.State.OPENING;
 		
-		// Bar configuration used by this menu; the main and options menus pass 0 as the middle
+		// Bar configuration used by this menu; the main and options menus pass NONE as the middle
 		// argument instead.
-		GeometryBarActivity.instance.LoadConfiguration(false,3,false);
+		GeometryBarActivity.instance.LoadConfiguration(false,(int) GeometryBarActivity.Configurations.LEARN,false);
 		
 		unfreeze();//Begin update method
 		

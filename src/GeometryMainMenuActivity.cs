@@ -62,7 +62,7 @@ public class GeometryMainMenuActivity : BaseMainMenuActivity
 		// Subscribed here and removed in finish, so the exit handler only fires while this menu is
 		// open.
 		ActivityManager.getInstance().OnExitRequestTrigger += OnExitRequest;
-		GeometryBarActivity.instance.LoadConfiguration(false,0,false);
+		GeometryBarActivity.instance.LoadConfiguration(false,(int) GeometryBarActivity.Configurations.NONE,false);
 		GeometryBarActivity.instance.MoveLeft();
 		MainMenuGUI_Control.show();
 		unfreeze();
@@ -129,7 +129,7 @@ public class GeometryMainMenuActivity : BaseMainMenuActivity
 		base.optionsButtonMethod();
 		// The bar is configured before the options activity inits, which then reloads it with the
 		// last flag set to true.
-		GeometryBarActivity.instance.LoadConfiguration(false,0,false);
+		GeometryBarActivity.instance.LoadConfiguration(false,(int) GeometryBarActivity.Configurations.NONE,false);
 		GeometryOptionsActivity.instance.init();
 		GeometryBarActivity.instance.MoveRight();
 		this.finish();

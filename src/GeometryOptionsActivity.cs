@@ -23,7 +23,7 @@ public class GeometryOptionsActivity : OptionsActivity {
 		if (!base.init ()) 
 			return false;
 		
-		GeometryBarActivity.instance.LoadConfiguration(false,0,true);
+		GeometryBarActivity.instance.LoadConfiguration(false,(int) GeometryBarActivity.Configurations.NONE,true);
 		
 		return true;
 	}

@@ -36,8 +36,7 @@ public class MatrixVisorActivity : Activity
 		if (!base.init())
 			return false;
 
-		// Bar configuration index 0 is loaded for the matrix viewer.
-		GeometryBarActivity.instance.LoadConfiguration(true, 0, false);
+		GeometryBarActivity.instance.LoadConfiguration(true, (int) GeometryBarActivity.Configurations.NONE, false);
 		_matrixVisorGUI.show();
 
 		// Handlers are added on each init and removed in finish and Exit; a second removal is

@@ -74,8 +74,7 @@ public class VisorActivity : Activity
 		descriptionTweenPosition = VisorGUI_Control.descriptionPanel.GetComponent<TweenPosition>();
 		formulaTweenPosition = VisorGUI_Control.formulaPanel.GetComponent<TweenPosition>();
 
-		// Bar configuration index 1 is loaded for the geometry viewer.
-		GeometryBarActivity.instance.LoadConfiguration(true, 1, false);
+		GeometryBarActivity.instance.LoadConfiguration(true, (int) GeometryBarActivity.Configurations.VISOR, false);
 
 		if(!AppPlayerPrefs.AR)
 			GeometryVisorActivity.instance.setBackground(GeometryVisorActivity.BackgroundType.GRADIENT);
