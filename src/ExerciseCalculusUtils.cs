@@ -28,8 +28,7 @@ public class ExerciseCalculusUtils
 	private CalculusQuestionBoxScript scriptQuestionBox;
 	
 	/// <summary>
-	/// Indexed by the Family enum values, so the enum order must match the indices 0 to 3 set in
-	/// ConfigureExercise.
+	/// Indexed by the Family enum values.
 	/// </summary>
 	private bool[] selectableFamilies = new bool[(int)Family.MAX_FAMILYTYPES];
 	
@@ -86,22 +85,22 @@ public class ExerciseCalculusUtils
 		
 		// Every flag is cleared first so that families from an earlier configuration do not carry
 		// over.
-		selectableFamilies[0] = false;
-		selectableFamilies[1] = false;
-		selectableFamilies[2] = false;
-		selectableFamilies[3] = false;
+		selectableFamilies[(int)Family.REGULAR_POLYHEDRON] = false;
+		selectableFamilies[(int)Family.PYRAMID] = false;
+		selectableFamilies[(int)Family.REVOLUTION] = false;
+		selectableFamilies[(int)Family.PRISM] = false;
 
 		if (families.Contains(Family.REGULAR_POLYHEDRON)) {
-			selectableFamilies[0] = true;
+			selectableFamilies[(int)Family.REGULAR_POLYHEDRON] = true;
 		}
 		if (families.Contains(Family.PYRAMID)) {
-			selectableFamilies[1] = true;	
+			selectableFamilies[(int)Family.PYRAMID] = true;	
 		}
 		if (families.Contains(Family.REVOLUTION)) {
-			selectableFamilies[2] = true;	
+			selectableFamilies[(int)Family.REVOLUTION] = true;	
 		}
 		if (families.Contains(Family.PRISM)) {
-			selectableFamilies[3] = true;	
+			selectableFamilies[(int)Family.PRISM] = true;	
 		}
 		CalculateAllowedGeometries();
 	}

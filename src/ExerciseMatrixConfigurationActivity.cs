@@ -43,7 +43,7 @@ public class ExerciseMatrixConfigurationActivity : Activity
 	private int characteristicsDefault = 2;
 
 	private bool[] pickedFamilies = new bool[(int) ExerciseMatrixUtils.Family.MAX_FAMILYTYPES];
-	private bool[] pickedOptions = new bool[2];
+	private bool[] pickedOptions = new bool[(int) ExerciseMatrixUtils.Options.MAX_OPTIONS];
 	
 	private void Awake()
 	{
@@ -63,13 +63,10 @@ public class ExerciseMatrixConfigurationActivity : Activity
 		pickedExercises = exercisesDefault;
 		pickedCharacteristics = characteristicsDefault;
 
-		// The names are swapped: "seconds" holds whole minutes and "minutes" holds the leftover
-		// seconds. For example, 60 gives 1 and 0, and 80 gives 1 and 20. The GUI receives them in
-		// that order.
-		int seconds = (int) pickedTime/60;
-		int minutes = pickedTime - 60 * seconds;
+		int minutes = pickedTime/60;
+		int seconds = pickedTime - 60 * minutes;
 
-		ExerciseMatrixConfigurationGUI_Control.UpdateTimeLabel(seconds, minutes);
+		ExerciseMatrixConfigurationGUI_Control.UpdateTimeLabel(minutes, seconds);
 		ExerciseMatrixConfigurationGUI_Control.UpdateExercisesLabel(pickedExercises);
 		ExerciseMatrixConfigurationGUI_Control.UpdateCharacteristicsLabel(pickedCharacteristics);
 		
@@ -197,27 +194,27 @@ public class ExerciseMatrixConfigurationActivity : Activity
 
 			// The steps of 20 seconds keep the time on 20, 40 … 120, starting from the default of
 			// 60.
-			pickedTime += 20;
+			pickedTime += timeStep;
 			
-			int seconds = (int) pickedTime/60;
-			int minutes = pickedTime - 60 * seconds;
+			int minutes = pickedTime/60;
+			int seconds = pickedTime - 60 * minutes;
 			
-			ExerciseMatrixConfigurationGUI_Control.UpdateTimeLabel(seconds, minutes);
+			ExerciseMatrixConfigurationGUI_Control.UpdateTimeLabel(minutes, seconds);
 		}	
 	}
 	
 	private void timeLessMethod()
 	{
-		if (pickedTime > 20) {
+		if (pickedTime > timeMin) {
 
 			SoundManagerActivity.instance.PlaySound(SoundManagerActivity.toggle);
 
-			pickedTime -= 20;
+			pickedTime -= timeStep;
 			
-			int seconds = (int) pickedTime/60;
-			int minutes = pickedTime - 60 * seconds;
+			int minutes = pickedTime/60;
+			int seconds = pickedTime - 60 * minutes;
 			
-			ExerciseMatrixConfigurationGUI_Control.UpdateTimeLabel(seconds, minutes);
+			ExerciseMatrixConfigurationGUI_Control.UpdateTimeLabel(minutes, seconds);
 		}
 	}
 	
@@ -227,7 +224,7 @@ public class ExerciseMatrixConfigurationActivity : Activity
 		// when the value changes.
 		SoundManagerActivity.instance.PlaySound(SoundManagerActivity.toggle);
 
-		if (pickedExercises < 20) {
+		if (pickedExercises < exercisesMax) {
 			pickedExercises++;
 		}
 		ExerciseMatrixConfigurationGUI_Control.UpdateExercisesLabel(pickedExercises);
@@ -235,7 +232,7 @@ public class ExerciseMatrixConfigurationActivity : Activity
 	
 	private void exercisesLessMethod()
 	{
-		if (pickedExercises > 2) {
+		if (pickedExercises > exercisesMin) {
 
 			SoundManagerActivity.instance.PlaySound(SoundManagerActivity.toggle);
 
@@ -246,7 +243,7 @@ public class ExerciseMatrixConfigurationActivity : Activity
 	
 	private void characteristicsMoreMethod()
 	{
-		if (pickedCharacteristics < 4) {
+		if (pickedCharacteristics < characteristicsMax) {
 
 			SoundManagerActivity.instance.PlaySound(SoundManagerActivity.toggle);
 
@@ -257,7 +254,7 @@ public class ExerciseMatrixConfigurationActivity : Activity
 	
 	private void characteristicsLessMethod()
 	{
-		if (pickedCharacteristics > 1) {
+		if (pickedCharacteristics > characteristicsMin) {
 
 			SoundManagerActivity.instance.PlaySound(SoundManagerActivity.toggle);
 
@@ -305,8 +302,8 @@ public class ExerciseMatrixConfigurationActivity : Activity
 
 		ExerciseMatrixUtils.getInstance().ConfigureExercise(finalFamilies, 
 		                     ExerciseMatrixUtils.Threshold.GENERAL,
-		                     pickedOptions[0], 
-							pickedOptions[1],
+		                     pickedOptions[(int) ExerciseMatrixUtils.Options.OBLIQUE], 
+							pickedOptions[(int) ExerciseMatrixUtils.Options.IRREGULAR_BASE],
 		                     pickedCharacteristics, 
 		                     pickedExercises, pickedTime);
 		
@@ -339,13 +336,13 @@ public class ExerciseMatrixConfigurationActivity : Activity
 	private void OnObliqueToggle()
 	{
 		SoundManagerActivity.instance.PlaySound(SoundManagerActivity.toggle);
-		pickedOptions[0] = UIToggle.current.value;
+		pickedOptions[(int) ExerciseMatrixUtils.Options.OBLIQUE] = UIToggle.current.value;
 	}
 	
 	private void OnIrregularToggle()
 	{
 		SoundManagerActivity.instance.PlaySound(SoundManagerActivity.toggle);
-		pickedOptions[1] = UIToggle.current.value;
+		pickedOptions[(int) ExerciseMatrixUtils.Options.IRREGULAR_BASE] = UIToggle.current.value;
 	}
 	
 	#endregion

@@ -47,7 +47,7 @@ public class ExerciseMatrixUtils {
 	private int numberChars = 4;
 	public int exerciseNumber = 0;
 	
-	private bool[] selectableFamilies = new bool[4];
+	private bool[] selectableFamilies = new bool[(int)Family.MAX_FAMILYTYPES];
 	
 	private MatrixQuestionBoxScript scriptQuestionBox;
 	private MatrixMatrixBoxScript scriptMatrixBox;
@@ -359,15 +359,13 @@ public class ExerciseMatrixUtils {
 		foreach (KeyValuePair<string, Geometry> current in GeometryData.geometries) {
 			bool ban = false;
 			Geometry iteratedGeo = current.Value;
-			// The selectableFamilies indices follow Family: 0 regular, 1 pyramid, 2 revolution, 3
-			// prism.
-			if ((iteratedGeo.family == Geometry.Family.REV_BODY) && (selectableFamilies[2] == false)) {
+			if ((iteratedGeo.family == Geometry.Family.REV_BODY) && (selectableFamilies[(int)Family.REVOLUTION] == false)) {
 				ban = true;
-			} else if ((iteratedGeo.polyType == Geometry.PolyType.REGULAR) && (selectableFamilies[0] == false)) {
+			} else if ((iteratedGeo.polyType == Geometry.PolyType.REGULAR) && (selectableFamilies[(int)Family.REGULAR_POLYHEDRON] == false)) {
 				ban = true;
-			} else if ((iteratedGeo.irregularPolyType == Geometry.IrregularPolyType.PRISM) && (selectableFamilies[3] == false)) {
+			} else if ((iteratedGeo.irregularPolyType == Geometry.IrregularPolyType.PRISM) && (selectableFamilies[(int)Family.PRISM] == false)) {
 				ban = true;
-			} else if ((iteratedGeo.irregularPolyType == Geometry.IrregularPolyType.PYRAMID) && (selectableFamilies[1] == false)) {
+			} else if ((iteratedGeo.irregularPolyType == Geometry.IrregularPolyType.PYRAMID) && (selectableFamilies[(int)Family.PYRAMID] == false)) {
 				ban = true;
 			}
 			
@@ -381,11 +379,11 @@ public class ExerciseMatrixUtils {
 			
 			// When regular polyhedra are selected, geo1 and geo2 are always kept, overriding the
 			// oblique and irregular-base checks above.
-			if (selectableFamilies[0] && (iteratedGeo.id == "geo1")) {
+			if (selectableFamilies[(int)Family.REGULAR_POLYHEDRON] && (iteratedGeo.id == "geo1")) {
 				ban = false;
 			}
 			
-			if (selectableFamilies[0] && (iteratedGeo.id == "geo2")) {
+			if (selectableFamilies[(int)Family.REGULAR_POLYHEDRON] && (iteratedGeo.id == "geo2")) {
 				ban = false;
 			}
 

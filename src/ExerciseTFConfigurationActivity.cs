@@ -70,9 +70,8 @@ public class ExerciseTFConfigurationActivity : Activity {
 		_pickedExercises = exercisesDefault;
 		_pickedCharacteristics = characteristicsDefault;
 
-		// timeMin (60) also serves as seconds per minute here. Example: 140 gives 2 min 20 s.
-		int minutes = _pickedTime/timeMin;
-		int seconds = _pickedTime-timeMin*minutes;
+		int minutes = _pickedTime/60;
+		int seconds = _pickedTime-60*minutes;
 
 		_exerciseTFConfigurationGUI.UpdateTimeLabel(minutes, seconds);
 		_exerciseTFConfigurationGUI.UpdateExercisesLabel(_pickedExercises);
@@ -167,8 +166,8 @@ public class ExerciseTFConfigurationActivity : Activity {
 			_pickedTime += timeStep;
 		}
 		// The label is refreshed even when the value is already at its maximum.
-		int minutes = _pickedTime/timeMin;
-		int seconds = _pickedTime-timeMin*minutes;
+		int minutes = _pickedTime/60;
+		int seconds = _pickedTime-60*minutes;
 		
 		_exerciseTFConfigurationGUI.UpdateTimeLabel(minutes, seconds);
 	}
@@ -178,8 +177,8 @@ public class ExerciseTFConfigurationActivity : Activity {
 			SoundManagerActivity.instance.PlaySound(SoundManagerActivity.toggle, 0.0f, false, 1.0f);
 
 			_pickedTime -= timeStep;
-			int minutes = _pickedTime/timeMin;
-			int seconds = _pickedTime-timeMin*minutes;
+			int minutes = _pickedTime/60;
+			int seconds = _pickedTime-60*minutes;
 			
 			_exerciseTFConfigurationGUI.UpdateTimeLabel(minutes, seconds);
 		}
@@ -195,8 +194,7 @@ public class ExerciseTFConfigurationActivity : Activity {
 	}
 	
 	private void exercisesLessMethod() {
-		// The 2 here equals exercisesMin.
-		if (_pickedExercises > 2) {
+		if (_pickedExercises > exercisesMin) {
 			SoundManagerActivity.instance.PlaySound(SoundManagerActivity.toggle, 0.0f, false, 1.0f);
 
 			_pickedExercises--;
@@ -205,8 +203,7 @@ public class ExerciseTFConfigurationActivity : Activity {
 	}
 	
 	private void characteristicsMoreMethod() {
-		// The 6 here equals characteristicsMax, and the 3 below equals characteristicsMin.
-		if (_pickedCharacteristics < 6) {
+		if (_pickedCharacteristics < characteristicsMax) {
 			SoundManagerActivity.instance.PlaySound(SoundManagerActivity.toggle, 0.0f, false, 1.0f);
 
 			_pickedCharacteristics++;
@@ -215,7 +212,7 @@ public class ExerciseTFConfigurationActivity : Activity {
 	}
 	
 	private void characteristicsLessMethod() {
-		if (_pickedCharacteristics > 3) {
+		if (_pickedCharacteristics > characteristicsMin) {
 			SoundManagerActivity.instance.PlaySound(SoundManagerActivity.toggle, 0.0f, false, 1.0f);
 
 			_pickedCharacteristics--;

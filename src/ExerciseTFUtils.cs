@@ -131,21 +131,21 @@ public class ExerciseTFUtils {
 		this.numberCorrectCharsWantedCeiling = Mathf.CeilToInt(numberOfCharacteristics * multMin);
 		
 		// All flags are cleared first, so families from an earlier configuration never carry over.
-		selectableFamilies[0]= false;
-		selectableFamilies[1]= false;
-		selectableFamilies[2]= false;
-		selectableFamilies[3]= false;
+		selectableFamilies[(int)Family.REGULAR_POLYHEDRON]= false;
+		selectableFamilies[(int)Family.PYRAMID]= false;
+		selectableFamilies[(int)Family.REVOLUTION]= false;
+		selectableFamilies[(int)Family.PRISM]= false;
 		if(families.Contains(Family.REGULAR_POLYHEDRON)) {
-			selectableFamilies[0]= true;
+			selectableFamilies[(int)Family.REGULAR_POLYHEDRON]= true;
 		}
 		if(families.Contains(Family.PYRAMID)) {
-			selectableFamilies[1]= true;
+			selectableFamilies[(int)Family.PYRAMID]= true;
 		}
 		if(families.Contains(Family.REVOLUTION)) {
-			selectableFamilies[2]= true;
+			selectableFamilies[(int)Family.REVOLUTION]= true;
 		}
 		if(families.Contains(Family.PRISM)) {
-			selectableFamilies[3]= true;
+			selectableFamilies[(int)Family.PRISM]= true;
 		}
 		
 		// This must run after the flags are set, because it reads them.
