@@ -192,14 +192,14 @@ public class ExerciseCalculusUtils
     /// </summary>
     public string CalculateNewExercise() {
         // Get geometry
-        string gen = currentRoundGeometries[currentRoundIndex];
+        string id = currentRoundGeometries[currentRoundIndex];
         // Increase next geometry
         currentRoundIndex++;
         if (currentRoundIndex > currentRoundGeometries.Count - 1) {
             this.StartRound();
         }
         
-        Geometry geo = GeometryData.getGeometryByID(gen);
+        Geometry geo = GeometryData.getGeometryByID(id);
         // Calculate values
         Dictionary<string, double> values = this.GetValues(geo, geo.variables.ToList());
         this.CalculateNewCorrectAnswers(geo, geo.formulas, values);
@@ -209,7 +209,7 @@ public class ExerciseCalculusUtils
         ExerciseCalculusActivity.instance.exerciseCalculusGUI.SetGeometryName(geo.Name);
         scriptQuestionBox.setQuestionBox(values);
         // Return new id
-        return gen;
+        return id;
     }
 	
 	public void StartRound()
@@ -253,30 +253,29 @@ public class ExerciseCalculusUtils
 		this.allowedGeometries = new List<string>();
 		
 		foreach (KeyValuePair<string, Geometry> de in GeometryData.geometries) {
-			bool canBeAdded = false;
+			bool excluded = false;
 			Geometry geo = de.Value;
 			
-			// The flag is inverted: canBeAdded true means the geometry is excluded. A geometry is
-			// kept only when its family is selected and it has a formula. The geo2 prism and the
-			// geo1 pyramid are excluded from those checks and are never excluded on family
-			// grounds.
+			// A geometry is kept only when its family is selected and it has a formula. The geo2
+			// prism and the geo1 pyramid are excluded from those checks and are never excluded on
+			// family grounds.
 			if (geo.family == Geometry.Family.REV_BODY && !selectableFamilies[(int)Family.REVOLUTION]) {
-				canBeAdded = true;
+				excluded = true;
 			} else if (geo.polyType == Geometry.PolyType.REGULAR && !selectableFamilies[(int)Family.REGULAR_POLYHEDRON]) {
-				canBeAdded = true;
+				excluded = true;
 			} else if (geo.irregularPolyType == Geometry.IrregularPolyType.PRISM && !selectableFamilies[(int)Family.PRISM]) {
 				if (!geo.id.Equals("geo2")) {
-					canBeAdded = true;
+					excluded = true;
 				}
 			} else if (geo.irregularPolyType == Geometry.IrregularPolyType.PYRAMID && !selectableFamilies[(int)Family.PYRAMID] && !geo.id.Equals("geo1")) {
-				canBeAdded = true;
+				excluded = true;
 			}
 
 			if (!geo.hasFormula) {
-				canBeAdded = true;
+				excluded = true;
 			}
 			
-			if (!canBeAdded) {
+			if (!excluded) {
 				this.allowedGeometries.Add(geo.id);
 			}
 		}

@@ -186,8 +186,8 @@ public class ExerciseTFActivity : Activity {
 			this.exercise.SetTopLabels(this.exercise.GetRemainingTime(),this.exercise.GetTotalScore(),this.exercise.exerciseNumber);
 			// Restart the timer
 			this.exercise.ResetTimer();
-			GameObject temp = GeometryData.getGeometryObject(this.exercise.geo.id);
-			GeometryVisorActivity.instance.showGeometry(temp, false, false, true,
+			GameObject geometryObject = GeometryData.getGeometryObject(this.exercise.geo.id);
+			GeometryVisorActivity.instance.showGeometry(geometryObject, false, false, true,
 			                                            GeometryVisorActivity.Aligment.RIGHT, 50, 0, 25);
 			GeometryVisorActivity.instance.setBackground(GeometryVisorActivity.BackgroundType.SOLID);
 		}

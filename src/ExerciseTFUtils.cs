@@ -55,8 +55,8 @@ public class ExerciseTFUtils {
 	private const float multiplier = 0.4f;
 	private const float multMax = 0.75f;
 	private const float multMin = 0.25f;
-	private int numberCorrectCharsWantedFloor = 1;
-	private int numberCorrectCharsWantedCeiling = 1;
+	private int numberCorrectCharsWantedMax = 1;
+	private int numberCorrectCharsWantedMin = 1;
 	private int numberCorrectCharsWanted = 1;
 	private bool stopTime = true;
 	public int totalExercises = 10;
@@ -123,12 +123,10 @@ public class ExerciseTFUtils {
 		// This first value is replaced on every CalculateNewExercise call by a random draw between
 		// the two bounds below.
 		this.numberCorrectCharsWanted = Mathf.CeilToInt(numberOfCharacteristics * multiplier);
-		// Despite the name, this field holds the upper bound of that draw: ceil(n * 0.75). With 4
-		// characteristics it is 3.
-		this.numberCorrectCharsWantedFloor = Mathf.CeilToInt(numberOfCharacteristics * multMax);
-		// Despite the name, this field holds the lower bound: ceil(n * 0.25). With 4
-		// characteristics it is 1.
-		this.numberCorrectCharsWantedCeiling = Mathf.CeilToInt(numberOfCharacteristics * multMin);
+		// The upper bound of that draw: ceil(n * 0.75). With 4 characteristics it is 3.
+		this.numberCorrectCharsWantedMax = Mathf.CeilToInt(numberOfCharacteristics * multMax);
+		// The lower bound: ceil(n * 0.25). With 4 characteristics it is 1.
+		this.numberCorrectCharsWantedMin = Mathf.CeilToInt(numberOfCharacteristics * multMin);
 		
 		// All flags are cleared first, so families from an earlier configuration never carry over.
 		selectableFamilies[(int)Family.REGULAR_POLYHEDRON]= false;
@@ -236,7 +234,7 @@ public class ExerciseTFUtils {
 		// Int Random.Range excludes its maximum, so one is added to keep the upper bound. With 4
 		// characteristics the range is [1,3].
 		this.numberCorrectCharsWanted = UnityEngine.Random.Range(
-			numberCorrectCharsWantedCeiling, numberCorrectCharsWantedFloor + 1);
+			numberCorrectCharsWantedMin, numberCorrectCharsWantedMax + 1);
 		List<string> correctCharsLocal = new List<string>();
         int numberCorrectCarsLocalActual = 0;
 
@@ -358,30 +356,29 @@ public class ExerciseTFUtils {
 	/// Calulates the allowed geometries, adding them to an internal list.
 	/// </summary>
 	private void CalculateAllowedGeometries() {
-		// Here add == true means the geometry is left out. A geometry is left out if its family is
-		// not selected, or if it has no formula. geo2 among prisms and geo1 among pyramids are not
-		// left out by the family check.
+		// A geometry is left out if its family is not selected, or if it has no formula. geo2
+		// among prisms and geo1 among pyramids are not left out by the family check.
 		allowedGeometries = new List<string>();
 		foreach(KeyValuePair<string, Geometry> pr in GeometryData.geometries) {
-			bool add = false;
+			bool excluded = false;
 			Geometry geo = pr.Value;
 			if (geo.family == Geometry.Family.REV_BODY && !this.selectableFamilies[(int) Family.REVOLUTION]){
-				add = true;
+				excluded = true;
 			} else if (geo.polyType == Geometry.PolyType.REGULAR && !this.selectableFamilies[(int) Family.REGULAR_POLYHEDRON]){
-				add = true;
+				excluded = true;
 			} else if (geo.irregularPolyType == Geometry.IrregularPolyType.PRISM && !this.selectableFamilies[(int) Family.PRISM]){
 				if (!geo.id.Equals("geo2")) //LA 2 ES BUG, LO QUITAMOS (ME HA LLEVADO HORAS CORREGIR ESTO -__-)
-					add = true;
+					excluded = true;
 			} else if (geo.irregularPolyType == Geometry.IrregularPolyType.PYRAMID && !this.selectableFamilies[(int) Family.PYRAMID]){
 				if (!geo.id.Equals("geo1")) //LA 1 ES BUG, LO QUITAMOS (ME HA LLEVADO HORAS CORREGIR ESTO -__-)
-					add = true;
+					excluded = true;
 			}
 
 			if (!geo.hasFormula) {
-				add = true;
+				excluded = true;
 			}
 
-			if (!add) {
+			if (!excluded) {
 				allowedGeometries.Add(geo.id);
 			}
 		}
