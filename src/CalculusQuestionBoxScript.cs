@@ -91,14 +91,14 @@ public class CalculusQuestionBoxScript : MonoBehaviour {
 
 
         //add title label
-        GameObject a;
-        a = addLabelQuestionBoldBox(Language.Get("exercise_calculus_question", languageSheet), parent);
+        GameObject title;
+        title = addLabelQuestionBoldBox(Language.Get("exercise_calculus_question", languageSheet), parent);
 
 
 
         // The variables box is anchored to the title, and the formulas are anchored to the
         // variables box, so this order sets the vertical stacking.
-        variablesBox = setVariablesBox(a, v);
+        variablesBox = setVariablesBox(title, v);
         //add formulas
         addCalculusFormulas("CalculusFormulas", variablesBox, formulas);
 
@@ -191,14 +191,14 @@ public class CalculusQuestionBoxScript : MonoBehaviour {
 
 
         float offset = -30.0f;
-        float fromTopY = 50.0f;
+        float fromSideX = 50.0f;
         float toBottomY = -100.0f;
 
         box.SetAnchor(topAnchor, 0, 0, 0, 0);
         box.topAnchor.Set(1.0f, offset);
         box.bottomAnchor.Set(1.0f, offset + toBottomY);
-        box.leftAnchor.Set(0.0f, fromTopY);
-        box.rightAnchor.Set(1.0f, -fromTopY);
+        box.leftAnchor.Set(0.0f, fromSideX);
+        box.rightAnchor.Set(1.0f, -fromSideX);
         box.ResetAnchors();
 
 
@@ -280,8 +280,8 @@ public class CalculusQuestionBoxScript : MonoBehaviour {
         newBox.GetComponentInChildren<UILabel>().text = text;
 
 
-        float offset = -310.0f;
-        float yOffset = -313.0f;
+        float yOffset = -310.0f;
+        float xOffset = -313.0f;
         float toSideXY = 250.0f; //size of the button
 
 
@@ -298,7 +298,7 @@ public class CalculusQuestionBoxScript : MonoBehaviour {
 
         box.ResetAnchors();
         box.UpdateAnchors();
-        box.transform.localPosition = new Vector3(yOffset, offset);
+        box.transform.localPosition = new Vector3(xOffset, yOffset);
     }
 
 }

@@ -226,15 +226,15 @@ public class MatrixButtonScript : MonoBehaviour {
     public void ResetPosition() {
 
         if (drag != null) {
-            UISprite x = drag.GetComponent<UISprite>();
+            UISprite sprite = drag.GetComponent<UISprite>();
 
-            x.bottomAnchor.absolute = 22;
-            x.topAnchor.absolute = -22;
-            x.leftAnchor.absolute = 22;
-            x.rightAnchor.absolute = -22;
+            sprite.bottomAnchor.absolute = 22;
+            sprite.topAnchor.absolute = -22;
+            sprite.leftAnchor.absolute = 22;
+            sprite.rightAnchor.absolute = -22;
 
-            x.ResetAnchors();
-            x.UpdateAnchors();
+            sprite.ResetAnchors();
+            sprite.UpdateAnchors();
         }
     }
 

@@ -44,8 +44,8 @@ public class MatrixQuestionBoxScript : MonoBehaviour {
 
 
         //add title label
-        GameObject a;
-        a = addLabelQuestionBoldBox(Language.Get("exercise_matrix_question", languageSheet), parent);
+        GameObject previousLabel;
+        previousLabel = addLabelQuestionBoldBox(Language.Get("exercise_matrix_question", languageSheet), parent);
 
         //add characteristics
         for (int i = 0; i < chars.Length; ++i) {
@@ -53,7 +53,7 @@ public class MatrixQuestionBoxScript : MonoBehaviour {
 
             // Each label is anchored to the one created before it, so the list stacks downward in
             // the order of chars.
-            a = addLabelQuestionBox(unpunctuated, a);
+            previousLabel = addLabelQuestionBox(unpunctuated, previousLabel);
         }
 
 
@@ -168,14 +168,14 @@ public class MatrixQuestionBoxScript : MonoBehaviour {
 
 
         float offset = -30.0f;
-        float fromTopY = 50.0f;
+        float fromSideX = 50.0f;
         float toBottomY = -60.0f;
 
         box.SetAnchor(topAnchor, 0, 0, 0, 0);
         box.topAnchor.Set(1.0f, offset);
         box.bottomAnchor.Set(1.0f, offset + toBottomY);
-        box.leftAnchor.Set(0.0f, fromTopY);
-        box.rightAnchor.Set(1.0f, - fromTopY);
+        box.leftAnchor.Set(0.0f, fromSideX);
+        box.rightAnchor.Set(1.0f, - fromSideX);
         box.ResetAnchors();
 
 
@@ -199,8 +199,8 @@ public class MatrixQuestionBoxScript : MonoBehaviour {
         box.CreatePanel();
 
 
-        float offset = -310.0f;
-        float yOffset = -313.0f;
+        float yOffset = -310.0f;
+        float xOffset = -313.0f;
         float toSideXY = 250.0f; //size of the button
 
         box.leftAnchor.target = parent.transform;
@@ -209,7 +209,7 @@ public class MatrixQuestionBoxScript : MonoBehaviour {
         box.rightAnchor.Set(0.5f, toSideXY / 2);
 
         box.ResetAnchors();
-        box.transform.localPosition = new Vector3(yOffset, offset);
+        box.transform.localPosition = new Vector3(xOffset, yOffset);
     }
 
 }

@@ -220,8 +220,8 @@ public class TFQuestionBoxScript : MonoBehaviour {
 		uiwidget.CreatePanel();
 		
 		//position
-		float x = -310;
-		float y = -313;
+		float y = -310;
+		float x = -313;
 		float width = 250;
 		uiwidget.leftAnchor.target = parent.transform;
 		// Centered on the parent, 250 wide: 125 either side of the middle.
@@ -229,7 +229,6 @@ public class TFQuestionBoxScript : MonoBehaviour {
 		uiwidget.rightAnchor.target = parent.transform;
 		uiwidget.rightAnchor.Set(.5f, width / 2);
 		uiwidget.ResetAnchors();
-		// The vector takes y as its x component and x as its y, giving (-313, -310).
-		uiwidget.transform.localPosition = new Vector3(y, x);
+		uiwidget.transform.localPosition = new Vector3(x, y);
 	}
 }
