@@ -141,13 +141,13 @@ public class FormulaLabel : MonoBehaviour {
 			float widthBottom = boundsBottom.extents.x*2;
 			
 			// FractionLine
-			bool bottomIsLarger = false;
+			bool bigTop = false;
 			float size = 0;
 			
 			// When the top row is wider, the line takes the top's width and the bottom row is the
-			// one centred (and the reverse). The flag is named after the row that gets centred.
+			// one centred (and the reverse).
 			if (widthTop > widthBottom) {
-				bottomIsLarger = true;
+				bigTop = true;
 				size = widthTop;
 			} else {
 				size = widthBottom;
@@ -170,7 +170,7 @@ public class FormulaLabel : MonoBehaviour {
 			fbottom.leftAnchor.Set (0, 0);
 			fbottom.rightAnchor.Set (1,0);
 
-			if (bottomIsLarger) {
+			if (bigTop) {
 				fbottom.leftAnchor.Set (0.5f, -widthBottom/2);
 				fbottom.rightAnchor.Set (0.5f, widthBottom/2);
 			} else {
@@ -632,7 +632,7 @@ public class FormulaLabel : MonoBehaviour {
 		
 		// Inside a fraction the root sprite is rootWidth wide. Its height follows the previous
 		// element of the row, or the row itself when it comes first.
-		float sh = rootWidth;
+		float sw = rootWidth;
 
 
 		if (isFractionTop) {
@@ -641,7 +641,7 @@ public class FormulaLabel : MonoBehaviour {
 			if (objectsFractionTop.Count > 1) {
 				s.SetAnchor(objectsFractionTop [objectsFractionTop.Count - 2]);
 				s.leftAnchor.Set (1f, 0f);
-				s.rightAnchor.Set (1f, sh);
+				s.rightAnchor.Set (1f, sw);
 				s.bottomAnchor.target = objectsFractionTop [objectsFractionTop.Count - 2].transform;
 				// In the top row the root covers from 10% to the top of its reference. In the
 				// bottom row it covers from the bottom to 90%. This matches the root bar spans in
@@ -653,7 +653,7 @@ public class FormulaLabel : MonoBehaviour {
 			} else {
 				s.SetAnchor(fractionGrid);
 				s.leftAnchor.Set (0f, -1f);
-				s.rightAnchor.Set (0f, sh);
+				s.rightAnchor.Set (0f, sw);
 				s.bottomAnchor.target = fractionGrid.transform;
 				s.bottomAnchor.Set (0.1f, 0f);  
 				s.topAnchor.target = fractionGrid.transform;
@@ -668,7 +668,7 @@ public class FormulaLabel : MonoBehaviour {
 			if (objectsFractionBottom.Count > 1) {
 				s.SetAnchor(objectsFractionBottom [objectsFractionBottom.Count - 2]);
 				s.leftAnchor.Set (1f, 0f);
-				s.rightAnchor.Set (1f, sh);
+				s.rightAnchor.Set (1f, sw);
 				s.topAnchor.target = objectsFractionBottom [objectsFractionBottom.Count - 2].transform;
 				s.topAnchor.Set (0.9f, 0f);  
 				s.bottomAnchor.target = objectsFractionBottom [objectsFractionBottom.Count - 2].transform;
@@ -677,7 +677,7 @@ public class FormulaLabel : MonoBehaviour {
 			} else {
 				s.SetAnchor(fractionGrid);
 				s.leftAnchor.Set (0f, 0f);
-				s.rightAnchor.Set (0f, sh);
+				s.rightAnchor.Set (0f, sw);
 				s.topAnchor.target = fractionGrid.transform;
 				s.topAnchor.Set (0.9f, 0f);  
 				s.bottomAnchor.target = fractionGrid.transform;
@@ -698,16 +698,16 @@ public class FormulaLabel : MonoBehaviour {
 	/// </summary>
 	void BeginRootBar(bool isTopFraction, bool isBottomFraction, bool isBigRoot) {
 		GameObject spriteRootBar = Resources.Load<GameObject>("FormulaRootBar");
-		GameObject root;
+		GameObject parentObject;
 		if (isTopFraction) {
-			root = fractions[fractions.Count-1].transform.FindChildByName("Top").gameObject;
+			parentObject = fractions[fractions.Count-1].transform.FindChildByName("Top").gameObject;
 		} else if (isBottomFraction) {
-			root = fractions[fractions.Count-1].transform.FindChildByName("Bottom").gameObject;
+			parentObject = fractions[fractions.Count-1].transform.FindChildByName("Bottom").gameObject;
 		} else {
-			root = this.gameObject;
+			parentObject = this.gameObject;
 		}
 		
-		rootBar = NGUITools.AddChild(root, spriteRootBar);
+		rootBar = NGUITools.AddChild(parentObject, spriteRootBar);
 		rootBar.name = "RootBar" ;
 		
 		if (isBigRoot)
@@ -721,27 +721,27 @@ public class FormulaLabel : MonoBehaviour {
 		if (isBigRoot) {
 			h = height*2;
 			s.SetAnchor(objects [objects.Count-1]);
-			s.bottomAnchor.target = root.transform;
+			s.bottomAnchor.target = parentObject.transform;
 			s.bottomAnchor.Set (0.5f + offsetBigRoot, -h/2);  
-			s.topAnchor.target = root.transform;
+			s.topAnchor.target = parentObject.transform;
 			s.topAnchor.Set (0.5f + offsetBigRoot, h/2);  
 		} else if (isTopFraction) {
 			s.SetAnchor(objectsFractionTop [objectsFractionTop.Count - 1]);
-			s.bottomAnchor.target = root.transform;
+			s.bottomAnchor.target = parentObject.transform;
 			s.bottomAnchor.Set (0.1f, 0f);  
-			s.topAnchor.target = root.transform;
+			s.topAnchor.target = parentObject.transform;
 			s.topAnchor.Set (1f, 0f); 
 		} else if (isBottomFraction) {
 			s.SetAnchor(objectsFractionBottom [objectsFractionBottom.Count - 1]);
-			s.bottomAnchor.target = root.transform;
+			s.bottomAnchor.target = parentObject.transform;
 			s.bottomAnchor.Set (0, 0f);  
-			s.topAnchor.target = root.transform;
+			s.topAnchor.target = parentObject.transform;
 			s.topAnchor.Set (0.9f, 0f); 
 		} else {
 			s.SetAnchor(objects [objects.Count - 1]);
-			s.bottomAnchor.target = root.transform;
+			s.bottomAnchor.target = parentObject.transform;
 			s.bottomAnchor.Set (0.5f + offsetRoot, -h / 2);  
-			s.topAnchor.target = root.transform;
+			s.topAnchor.target = parentObject.transform;
 			s.topAnchor.Set (0.5f + offsetRoot, h / 2);  
 		}
 		
@@ -779,8 +779,7 @@ public class FormulaLabel : MonoBehaviour {
 	/// so "^" and "_" affect only the next label.
 	/// </summary>
 	void ProcessTokens() {
-		// Let Labels be empty at the beginning
-		bool empty = false;
+		bool isLastToken = false;
 		
 		// Process what kind of labels we are going to add
 		bool isSuper = false;
@@ -788,7 +787,7 @@ public class FormulaLabel : MonoBehaviour {
 		
 		bool isFractionTop = false;
 		bool isFractionBottom = false;
-		bool isFractionBar = false;
+		bool isBigRoot = false;
 		
 		
 		StringBuilder sb = new StringBuilder();
@@ -817,7 +816,7 @@ public class FormulaLabel : MonoBehaviour {
 				}
 				// Marks that the next "<" opens a big root bar. The flag is cleared once that bar
 				// begins.
-				isFractionBar = true;
+				isBigRoot = true;
 				AddBigRoot();
 			} else if (tokens[i].Equals ("<")) {	// ROOT BAR
 				if (sb.Length > 0) {
@@ -826,8 +825,8 @@ public class FormulaLabel : MonoBehaviour {
 					isSub = false;
 					sb.Length = 0;
 				}
-				BeginRootBar(isFractionTop, isFractionBottom, isFractionBar);
-				isFractionBar = false;
+				BeginRootBar(isFractionTop, isFractionBottom, isBigRoot);
+				isBigRoot = false;
 			} else if (tokens[i].Equals ("/")) {	// DIVISION SIGN
 				if (sb.Length > 0) {
 					AddLabel(sb.ToString(), isSuper, isSub, isFractionTop, isFractionBottom);
@@ -994,15 +993,15 @@ public class FormulaLabel : MonoBehaviour {
 				// would never be emitted, because only structural tokens flush the buffer.
 				if (i == iMax-1) {	// We are the last element, should output
 					sb.Append(tokens[i]);
-					empty = true;
+					isLastToken = true;
 				}
 				
-				if (empty) {
+				if (isLastToken) {
 					AddLabel(sb.ToString(), isSuper, isSub, isFractionTop, isFractionBottom);
 					isSuper = false;
 					isSub = false;
 					sb.Length = 0;
-					empty = false;
+					isLastToken = false;
 				} else {
 					sb.Append (tokens [i]);
 				}

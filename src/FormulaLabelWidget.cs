@@ -507,10 +507,10 @@ public class FormulaLabelWidget : MonoBehaviour {
 
         // The Top or Bottom container's right edge follows its last child, so its measured width
         // grows with its contents. CheckFractions relies on that measurement.
-        UIWidget fractionTransform = fractionEntry.GetComponent<UIWidget>();
-        fractionTransform.rightAnchor.target = widget.transform;
-        fractionTransform.rightAnchor.Set(1f, 0f);
-        fractionTransform.ResetAnchors();
+        UIWidget fractionEntryWidget = fractionEntry.GetComponent<UIWidget>();
+        fractionEntryWidget.rightAnchor.target = widget.transform;
+        fractionEntryWidget.rightAnchor.Set(1f, 0f);
+        fractionEntryWidget.ResetAnchors();
     }
 
     private void AddOpenParenthesis()
@@ -872,7 +872,7 @@ public class FormulaLabelWidget : MonoBehaviour {
     /// </summary>
     private void ProcessTokens()
     {
-        bool justSuperscripted = false;
+        bool isLastToken = false;
         bool isSuperScripted = false;
         bool isSubscripted = false;
         bool isFractionTop = false;
@@ -1155,16 +1155,16 @@ public class FormulaLabelWidget : MonoBehaviour {
                 if (i == tokenCount - 1)
                 {
                     builder.Append(tokens[i]);
-                    justSuperscripted = true;
+                    isLastToken = true;
                 }
 
-                if (justSuperscripted)
+                if (isLastToken)
                 {
                     AddLabel(builder.ToString(), isSuperScripted, isSubscripted, isFractionTop, isFractionBottom);
                     isSuperScripted = false;
                     isSubscripted = false;
                     builder.Length = 0;
-                    justSuperscripted = false;
+                    isLastToken = false;
                 }
                 else
                 {
