@@ -10,7 +10,7 @@ using System.Linq;
  */
 public class ExerciseTFUtils {
 	/// <summary>
-	/// This count is not read by any of the code shown here.
+	/// This count is not read.
 	/// </summary>
 	private const int selectableGeometries = 52;
 	private const int selectableCharacteristics = 47;

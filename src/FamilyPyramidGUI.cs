@@ -83,9 +83,9 @@ public class FamilyPyramidGUI : Gui {
 	public void configureAllButtons(GameObject parent, string selectionBtnFunc){
 		
 		for(int i = 0; i < _numberButtons; i++){
-			FamilyButtonSendMessage boxScript = _buttons[i].GetComponentInChildren<FamilyButtonSendMessage>();
-			boxScript.target = parent;
-			boxScript.message = selectionBtnFunc;
+			FamilyButtonSendMessage familyButton = _buttons[i].GetComponentInChildren<FamilyButtonSendMessage>();
+			familyButton.target = parent;
+			familyButton.message = selectionBtnFunc;
 		}
 	}
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Has no members; nothing in the code shown here creates or reads it.
+/// Has no members; nothing creates or reads it.
 /// </summary>
 public class Formula {
 }

@@ -87,10 +87,10 @@ public class Numpad : MonoBehaviour
         this.UnsetInput();
 	}
 
-    public void SetInput(UILabel unpit)
+    public void SetInput(UILabel input)
     {
         this.GetComponent<UIWidget>().alpha = 1.0f;
-        this.input = unpit;
+        this.input = input;
         this.hasInput = true;
 	}
 

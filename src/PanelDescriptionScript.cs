@@ -31,21 +31,21 @@ public class PanelDescriptionScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Each box is anchored to the previous one (tmp2), so the boxes must be added in display
-    /// order; tmp1 keeps the first box for the scroll area's top edge.
+    /// Each box is anchored to the previous one (lastBox), so the boxes must be added in display
+    /// order; firstBox keeps the first box for the scroll area's top edge.
     /// </summary>
     public void setPanelDescription()
     {
         cleanPanelDescription();
-        GameObject tmp1, tmp2;
+        GameObject firstBox, lastBox;
         Geometry geometry = GeometryVisorActivity.instance.currentGeometry.geometry;
 
         Composition composition = geometry.Compositions;
         List<Characteristic> characteristics = geometry.Characteristics as List<Characteristic>;
 
         //Definition section
-        tmp2 = tmp1 = addSectionBox(Language.Get(GeometryVisorActivity.instance.currentGeometry.geometry.id, "GeometryNames"), parent, true);
-        tmp2 = addContentBox(GeometryVisorActivity.instance.currentGeometry.geometry.Definition, tmp2);
+        lastBox = firstBox = addSectionBox(Language.Get(GeometryVisorActivity.instance.currentGeometry.geometry.id, "GeometryNames"), parent, true);
+        lastBox = addContentBox(GeometryVisorActivity.instance.currentGeometry.geometry.Definition, lastBox);
         
         //Features
         if (AppPlayerPrefs.textAlignment == TextAlignment.Left)
@@ -54,9 +54,9 @@ public class PanelDescriptionScript : MonoBehaviour
             // Polyhedra are labelled with "faces"; every other family uses "surfaces".
             string faces = Language.Get(geometry.family == Geometry.Family.POLYHEDRON ? "faces" : "surfaces", languageSheet) + ": " + geometry.facesNumber.ToString();
             string edges = Language.Get("edges", languageSheet) + ": " + geometry.edgesNumber.ToString();
-            tmp2 = addContentBox("- " + vertices, tmp2);
-            tmp2 = addContentBox("- " + faces, tmp2);
-            tmp2 = addContentBox("- " + edges, tmp2);
+            lastBox = addContentBox("- " + vertices, lastBox);
+            lastBox = addContentBox("- " + faces, lastBox);
+            lastBox = addContentBox("- " + edges, lastBox);
         }
         else if (AppPlayerPrefs.textAlignment == TextAlignment.Right)
         {
@@ -64,24 +64,24 @@ public class PanelDescriptionScript : MonoBehaviour
             string vertices = geometry.verticesNumber.ToString() + " :" + Language.Get("vertices", languageSheet);
             string faces = geometry.facesNumber.ToString() + " :" + Language.Get(geometry.family == Geometry.Family.POLYHEDRON ? "faces" : "surfaces", languageSheet);
             string edges = geometry.edgesNumber.ToString() + " :" + Language.Get("edges", languageSheet);
-            tmp2 = addContentBox(vertices + " -", tmp2);
-            tmp2 = addContentBox( faces + " -" , tmp2);
-            tmp2 = addContentBox(edges + " -", tmp2);
+            lastBox = addContentBox(vertices + " -", lastBox);
+            lastBox = addContentBox( faces + " -" , lastBox);
+            lastBox = addContentBox(edges + " -", lastBox);
         }
 
         //Composition section
-        tmp2 = addSectionBox(Language.Get("composition", languageSheet), tmp2, false);
+        lastBox = addSectionBox(Language.Get("composition", languageSheet), lastBox, false);
         // Only the first composition box anchors straight under the section header; later ones
         // anchor to the previous box's TextLabel.
         bool isFirst = true;
         foreach (KeyValuePair<string, string> entry in composition.getElements())
         {
-            tmp2 = addCompositionBox(entry.Key, entry.Value, tmp2, isFirst);
+            lastBox = addCompositionBox(entry.Key, entry.Value, lastBox, isFirst);
             isFirst = false;
         }
 
         //Characteristic section
-        tmp2 = addSectionBox(Language.Get("characteristics", languageSheet), tmp2, false);
+        lastBox = addSectionBox(Language.Get("characteristics", languageSheet), lastBox, false);
         if (characteristics.Count > 0)
         {
             isFirst = true;
@@ -91,7 +91,7 @@ public class PanelDescriptionScript : MonoBehaviour
                 // group entry are always shown.
                 if (!GeometryData.characteristicGroups.ContainsKey(characteristic.id) || (GeometryData.characteristicGroups.ContainsKey(characteristic.id) && !GeometryData.characteristicGroups[characteristic.id].Contains("*")))
                 {
-                    tmp2 = addCharacteristicBox(characteristic, tmp2, isFirst);
+                    lastBox = addCharacteristicBox(characteristic, lastBox, isFirst);
                     isFirst = false;
                 }
             }
@@ -99,9 +99,9 @@ public class PanelDescriptionScript : MonoBehaviour
 
         // The scrollable area stretches from the top of the first section to the bottom of the
         // last box, so its height matches the content.
-        scrollable.topAnchor.target = tmp1.transform;
+        scrollable.topAnchor.target = firstBox.transform;
         scrollable.topAnchor.Set(1, 0);
-        scrollable.bottomAnchor.target = tmp2.transform;
+        scrollable.bottomAnchor.target = lastBox.transform;
         scrollable.bottomAnchor.Set(0, 0);
         scrollable.leftAnchor.target = scrollview.transform;
         scrollable.leftAnchor.Set(0, 0);

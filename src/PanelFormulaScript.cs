@@ -79,7 +79,7 @@ public class PanelFormulaScript : MonoBehaviour
             hasProjecao1 = true;
         }        
 
-        GameObject tmp3, tmp2 = tmp3 = addSectionBox(Language.Get("selected_faces", languageSheet), parent, true);
+        GameObject firstBox, lastBox = firstBox = addSectionBox(Language.Get("selected_faces", languageSheet), parent, true);
         
         if (_facesSelected.Count > 0)
         {
@@ -90,7 +90,7 @@ public class PanelFormulaScript : MonoBehaviour
                 if (!entry.Key.areaFormulaEval.Equals(string.Empty))
                 {
                     hasFormulas = true;
-                    tmp2 = addContentBox(Language.Get(entry.Key.id, "FaceNames"), tmp2);
+                    lastBox = addContentBox(Language.Get(entry.Key.id, "FaceNames"), lastBox);
 
                     string areaLabel = string.Empty;
                     if (entry.Key.isBase) areaLabel = "formula_B";
@@ -104,68 +104,68 @@ public class PanelFormulaScript : MonoBehaviour
 
                     foreach (string area in entry.Key.areaFormulaDraw)
                     {
-                        tmp2 = addFormulaBox(Language.Get(areaLabel, languageSheetVariables) + " = " + area, tmp2);
+                        lastBox = addFormulaBox(Language.Get(areaLabel, languageSheetVariables) + " = " + area, lastBox);
                     }
                 }
             }
             if (hasFormulas)
             {
                 //Area subTitle
-                tmp2 = addContentBox(Language.Get("area_of_faces", languageSheet), tmp2);
+                lastBox = addContentBox(Language.Get("area_of_faces", languageSheet), lastBox);
                 string area = ProcessCollapsedFaces(_facesSelected, false);
                 // ';' marks line breaks. A piece that starts with '+' continues the previous line,
                 // so it gets no "A=" prefix. An empty piece would throw on [0].
                 string[] faces_tmp = area.Split(';');
                 for (int i = 0; i < faces_tmp.Length; i++) {
                     if (faces_tmp[i].Replace(" ", string.Empty)[0].Equals('+')) {
-                        tmp2 = addFormulaBox(faces_tmp[i], tmp2);
+                        lastBox = addFormulaBox(faces_tmp[i], lastBox);
                     }
                     else {
-                        tmp2 = addFormulaBox(A + faces_tmp[i], tmp2);
+                        lastBox = addFormulaBox(A + faces_tmp[i], lastBox);
                     }
                 }                
             }
             else
             {
-                tmp2 = addContentBox(Language.Get("none", languageSheet), tmp2);
+                lastBox = addContentBox(Language.Get("none", languageSheet), lastBox);
             }
         }
         else
         {
-            tmp2 = addContentBox(Language.Get("none", languageSheet), tmp2);
+            lastBox = addContentBox(Language.Get("none", languageSheet), lastBox);
         }
         //Area Section
         if (!_areaFormulaDraw.Equals(string.Empty))
         {
-            tmp2 = addSectionBox(Language.Get("area", languageSheet), tmp2, false);
-            tmp2 = addContentBox(Language.Get("area_of_figure", languageSheet), tmp2);
+            lastBox = addSectionBox(Language.Get("area", languageSheet), lastBox, false);
+            lastBox = addContentBox(Language.Get("area_of_figure", languageSheet), lastBox);
             string[] area_tmp = _areaFormulaDraw.Split(';');
             for (int i = 0; i < area_tmp.Length; i++)
             {
                 if (area_tmp[i].Replace(" ", string.Empty)[0].Equals('+'))
                 {
-                    tmp2 = addFormulaBox(area_tmp[i], tmp2);
+                    lastBox = addFormulaBox(area_tmp[i], lastBox);
                 }
                 else
                 {
-                    tmp2 = addFormulaBox(A + area_tmp[i], tmp2);
+                    lastBox = addFormulaBox(A + area_tmp[i], lastBox);
                 }
             }            
         }
         //Volume Section
         if (!_volumeFormulaDraw.Equals(string.Empty))
         {
-            tmp2 = addSectionBox(Language.Get("volume", languageSheet), tmp2, false);
-            tmp2 = addContentBox(Language.Get("volume_of_figure", languageSheet), tmp2);
+            lastBox = addSectionBox(Language.Get("volume", languageSheet), lastBox, false);
+            lastBox = addContentBox(Language.Get("volume_of_figure", languageSheet), lastBox);
             string[] volume_tmp = _volumeFormulaDraw.Split(';');
             // Every volume piece gets "V=", including continuation lines.
             for (int i = 0; i < volume_tmp.Length; i++)
-                tmp2 = addFormulaBox(V + volume_tmp[i], tmp2);
+                lastBox = addFormulaBox(V + volume_tmp[i], lastBox);
         }
 
         //Legend Section
 
-        tmp2 = addSectionBox(Language.Get("legend", languageSheet), tmp2, false);
+        lastBox = addSectionBox(Language.Get("legend", languageSheet), lastBox, false);
         if (legenda != null)
         {
             bool isFirst = true;
@@ -173,14 +173,14 @@ public class PanelFormulaScript : MonoBehaviour
             {
                 // Each legend entry shows the variable's symbol (formula_ + key) next to its
                 // localized meaning.
-                tmp2 = addFormulaContentBox(Language.Get(formulaText + legendEntry, languageSheetVariables), ": " + Language.Get(legendEntry, languageSheetVariables), tmp2, false, isFirst, isFirst);
+                lastBox = addFormulaContentBox(Language.Get(formulaText + legendEntry, languageSheetVariables), ": " + Language.Get(legendEntry, languageSheetVariables), lastBox, false, isFirst, isFirst);
                 isFirst = false;
             }
         }
 
-        scrollable.topAnchor.target = tmp3.transform;
+        scrollable.topAnchor.target = firstBox.transform;
         scrollable.topAnchor.Set(1, 0);
-        scrollable.bottomAnchor.target = tmp2.transform;
+        scrollable.bottomAnchor.target = lastBox.transform;
         scrollable.bottomAnchor.Set(0, 0);
         scrollable.leftAnchor.target = scrollview.transform;
         scrollable.leftAnchor.Set(0, 0);

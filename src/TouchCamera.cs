@@ -216,11 +216,11 @@ public class TouchCamera : MonoBehaviour {
 
 			if (Input.touchCount == 3 && b_active_pan) {
 				if (blocked_action == "none" || blocked_action == "pan") {
-					Touch tze = Input.GetTouch (0);
-					Touch tre = Input.GetTouch (1);
-					Touch trt = Input.GetTouch (2);
+					Touch touch0 = Input.GetTouch (0);
+					Touch touch1 = Input.GetTouch (1);
+					Touch touch2 = Input.GetTouch (2);
 
-					Vector2 deltaPos = new Vector2 ((tze.deltaPosition.x + tre.deltaPosition.x + trt.deltaPosition.x) / 3.0f, (tze.deltaPosition.y + tre.deltaPosition.y + trt.deltaPosition.y) / 3.0f);
+					Vector2 deltaPos = new Vector2 ((touch0.deltaPosition.x + touch1.deltaPosition.x + touch2.deltaPosition.x) / 3.0f, (touch0.deltaPosition.y + touch1.deltaPosition.y + touch2.deltaPosition.y) / 3.0f);
 
 					// Pan scales with currentDistance/25. At distance 25, an average of 10 px
 					// moves 10 * 0.3 = 3 units.

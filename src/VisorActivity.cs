@@ -190,7 +190,7 @@ public class VisorActivity : Activity
 				}
 			}
 		}
-		List<string> list2 = new List<string>();
+		List<string> familyTips = new List<string>();
 		
 		// Only one family list is used: revolution first, then regular, then prism; any other
 		// geometry gets the pyramid tips.
@@ -200,7 +200,7 @@ public class VisorActivity : Activity
 			{
 				if(!GeometryData.tipsForbidArab.Contains(tipName))
 				{
-					list2.Add(tipName);
+					familyTips.Add(tipName);
 				}
 			}
 		}
@@ -210,7 +210,7 @@ public class VisorActivity : Activity
 			{
 				if(!GeometryData.tipsForbidArab.Contains(tipName))
 				{
-					list2.Add(tipName);
+					familyTips.Add(tipName);
 				}
 			}
 		}
@@ -220,7 +220,7 @@ public class VisorActivity : Activity
 			{
 				if(!GeometryData.tipsForbidArab.Contains(tipName))
 				{
-					list2.Add(tipName);
+					familyTips.Add(tipName);
 				}
 			}
 		}
@@ -230,19 +230,19 @@ public class VisorActivity : Activity
 			{
 				if(!GeometryData.tipsForbidArab.Contains(tipName))
 				{
-					list2.Add(tipName);
+					familyTips.Add(tipName);
 				}
 			}
 		}
-		tips.AddRange(ListUtils.Shuffle<string>(list2));
+		tips.AddRange(ListUtils.Shuffle<string>(familyTips));
 		
-		List<string> list4 = new List<string>();
+		List<string> generalTips = new List<string>();
 		
 		foreach (string tipName in GeometryData.tipsGeneral)
 		{
-			list4.Add(tipName);
+			generalTips.Add(tipName);
 		}
-		tips.AddRange(ListUtils.Shuffle<string>(list4));
+		tips.AddRange(ListUtils.Shuffle<string>(generalTips));
 	}
 
 	private string GetNextTip()

@@ -122,9 +122,9 @@ public class VisorGUI : Gui {
 
 	public void configureAllButtons(GameObject parent, string tipsButtonMethod, string closeTipsButtonMethod) {
 		// tips button
-		ButtonSendMessage buttonAll = tipsButton.GetComponent<ButtonSendMessage>();
-		buttonAll.target = parent;
-        buttonAll.message = tipsButtonMethod;
+		ButtonSendMessage buttonTips = tipsButton.GetComponent<ButtonSendMessage>();
+		buttonTips.target = parent;
+        buttonTips.message = tipsButtonMethod;
 
 		// close tips button
 		ButtonSendMessage buttonClose = tipDim.GetComponent<ButtonSendMessage>();
