@@ -22,7 +22,7 @@ static class HostRun
 		info.ArgumentList.Add("0");
 		if (platform != null) { info.ArgumentList.Add("--platform"); info.ArgumentList.Add(platform); }
 		using Process p = Process.Start(info);
-		var err = p.StandardError.ReadToEndAsync();
+		_ = p.StandardError.ReadToEndAsync();
 		p.StandardInput.Write(commands.Replace("\r", "") + "\nquit\n");
 		p.StandardInput.Close();
 		string output = p.StandardOutput.ReadToEnd();

@@ -133,7 +133,7 @@ namespace UnityEngine
 						// A serialized array is never null in a loaded scene: with no scene content it is empty.
 						if (ft.IsArray) { if (f.GetValue(c) == null) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0)); continue; }
 						if (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft)) continue;
-						if ((object)f.GetValue(c) != null) continue;
+						if (f.GetValue(c) != null) continue;
 						Component up = filling.LastOrDefault(ft.IsInstanceOfType);
 						if (up != null) { f.SetValue(c, up); continue; }
 						// A game class that the scene holds on an object named after it is that object's component.
